@@ -1,0 +1,41 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CalibrationDartboard : MonoBehaviour {
+
+    public GameObject player;
+    public CountdownController countdown;
+    bool _isCalibrating;
+    //Move the calibration Dart up and down to face the player's Y coordinate
+    public virtual void Update()
+    {
+        // Keeps the board 5 units above the player's height.
+        float col1 = player.transform.position.y + 5.0f;
+        Vector3 pos1 = transform.position;
+        pos1.y = col1;
+        transform.position = pos1;
+    }
+
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        // A non-player collider entering clears the flag without stopping the countdown.
+        _isCalibrating = (other.gameObject.tag == "Player");
+        if (_isCalibrating)
+            countdown.StartCountdown(); 
+    }
+
+    public virtual void OnTriggerExit(Collider other)
+    {
+        // Any collider leaving stops the countdown, not only the player.
+        _isCalibrating = false;
+        Debug.Log("countdown.Stop(): ");
+        countdown.Stop();
+    }
+
+    public virtual bool IsCalibrated()
+    {
+        bool wasCalibrated = false;
+        wasCalibrated = countdown.isEnd;
+        return wasCalibrated;
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ResultMovie : MonoBehaviour, Movie
+{
+	public float animationTime = (float)(2);
+
+	public GameObject bull;
+
+	public GameObject man;
+
+	public GameObject movementLines;
+
+	public GameObject background;
+
+	public Texture[] textures;
+
+	public AudioClip bullAudio;
+
+	public AudioClip okAudio;
+
+	public AudioClip badAudio;
+
+	private bool _isOk;
+
+	private bool _isTrimm;
+
+	private float side;
+
+	public virtual void Start()
+	{
+		man.renderer.material.shader = Shader.Find("Unlit/Transparent");
+		Restart();
+		Hide();
+	}
+
+	public virtual void LateUpdate()
+	{
+		// Acts only once the bull has come within 40 units of the man from its own side; side 1
+		// runs left to right, -1 right to left.
+		if (!((1 == side && bull.transform.position.x > man.transform.position.x - 40) || (-1 == side && bull.transform.position.x < man.transform.position.x + 40)))
+		{
+			return;
+		}
+		// _isTrimm makes the hit or dodge pose happen once per run; Restart clears it.
+		if (!_isTrimm)
+		{
+			if (_isOk)
+			{
+				man.renderer.material.mainTexture = textures[1];
+				man.transform.localScale = new Vector3(side * 8, (float)(1), (float)(15));
+				int newY = -25;
+				Vector3 position = man.transform.localPosition;
+				position.y = newY;
+				man.transform.localPosition = position;
+				// Adds a single frame's shift in z, because _isTrimm stops it from running again.
+				float newZ = man.transform.localPosition.z + 2 * Time.deltaTime;
+				Vector3 shifted = man.transform.localPosition;
+				shifted.z = newZ;
+				man.transform.localPosition = shifted;
+				AudioSingleton.Instance.SetEffect(bullAudio, 0.15f);
+				_isTrimm = true;
+			}
+			else
+			{
+				man.renderer.material.mainTexture = textures[2];
+				man.transform.localScale = new Vector3(side * 14, (float)(1), (float)(15));
+				float newX = man.transform.localPosition.x + 2 * side * Time.deltaTime;
+				Vector3 position = man.transform.localPosition;
+				position.x = newX;
+				man.transform.localPosition = position;
+				int newY = -15;
+				Vector3 lowered = man.transform.localPosition;
+				lowered.y = newY;
+				man.transform.localPosition = lowered;
+				AudioSingleton.Instance.SetEffect(badAudio);
+				_isTrimm = true;
+			}
+		}
+	}
+
+	public virtual void Show()
+	{
+		Restart();
+		int newX = 0;
+		Vector3 position = transform.position;
+		position.x = newX;
+		transform.position = position;
+	}
+
+	/// <summary>
+	/// The result must be stored before Restart, since LateUpdate reads it for this run.
+	/// </summary>
+	public virtual void ShowResult(bool isOk)
+	{
+		_isOk = isOk;
+		Restart();
+		int newX = 0;
+		Vector3 position = transform.position;
+		position.x = newX;
+		transform.position = position;
+	}
+
+	public virtual void Hide()
+	{
+		// Moving the object to x 1000 hides it and also marks it not shown for IsShown.
+		LeanTween.cancel(bull);
+		int newX = 1000;
+		Vector3 position = transform.position;
+		position.x = newX;
+		transform.position = position;
+	}
+
+	public virtual void Restart()
+	{
+		ResultMovie resultMovie = this;
+		// Shown means x equals 0, so while visible Restart leaves the animation running instead of
+		// starting it again.
+		if (!resultMovie.IsShown())
+		{
+			// Picks a random side; every x scale and position is mirrored by its sign.
+			side = ((!(UnityEngine.Random.value >= 0.5)) ? ((float)(1)) : ((float)(-1)));
+			LeanTween.cancel(bull);
+			bull.transform.localPosition = new Vector3(side * -60, (float)(-20), (float)(-30));
+			bull.transform.localScale = new Vector3(side * 3, (float)(1), 2.47f);
+			LeanTween.moveLocal(bull, new Vector3(side * 200, (float)(-20), (float)(-70)), animationTime, new object[2] { "ease", LeanTweenType.easeInExpo });
+			LeanTween.scale(bull, new Vector3(side * 20, (float)(1), 16.46f), animationTime, new object[2] { "ease", LeanTweenType.easeInExpo });
+			man.renderer.material.mainTexture = textures[0];
+			man.transform.localScale = new Vector3(side * 8, (float)(1), (float)(15));
+			man.transform.localPosition = new Vector3(side * 80, (float)(-10), (float)(-30));
+			_isTrimm = false;
+		}
+	}
+
+	private bool IsShown()
+	{
+		return transform.position.x == (float)(0);
+	}
+}
