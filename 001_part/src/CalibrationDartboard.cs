@@ -4,7 +4,7 @@ using UnityEngine;
 public class CalibrationDartboard : MonoBehaviour {
 
     public GameObject player;
-    public CountdownController countdown;
+    public Countdown countdown;
     bool _isCalibrating;
     //Move the calibration Dart up and down to face the player's Y coordinate
     public virtual void Update()

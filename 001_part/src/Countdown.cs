@@ -4,9 +4,12 @@ using UnityEngine;
 public class Countdown : MonoBehaviour 
 {
 	public int counter = (int) 3f;
+	public bool isEnd = false;
+	private int startCounter;
 	
 	public virtual void  Start()
 	{
+		startCounter = counter;
 		TextMesh textMesh = (TextMesh)this.gameObject.GetComponent(typeof(TextMesh));
 		// Starts at size -1 so the text stays hidden until the first bounce tween grows it.
 		textMesh.fontSize = -1;
@@ -41,6 +44,20 @@ public class Countdown : MonoBehaviour
 
 	public virtual void  EndBoing()
 	{
+		isEnd = true;
 		this.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Cancels the pending steps and sets the counter and its text back to the start.
+	/// </summary>
+	public virtual void Stop()
+	{
+		CancelInvoke();
+		LeanTween.cancel(this.gameObject);
+		counter = startCounter;
+		TextMesh textMesh = (TextMesh)this.gameObject.GetComponent(typeof(TextMesh));
+		textMesh.text = counter.ToString();
+		textMesh.fontSize = -1;
 	}
 }

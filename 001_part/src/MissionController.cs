@@ -10,6 +10,13 @@ public class MissionController : MonoBehaviour {
 	public const int GAMETYPE_METRO = 1;
 	public const int GAMETYPE_SURVIVAL = 2;
 	
+	// The status that ends a round on the result screen.
+	public const int STATUS_GAMEOVER = 5;
+	public static class Status {
+		public const int FAIL = STATUS_GAMEOVER;
+		public const int SUCCESS = STATUS_GAMEOVER;
+	}
+	
 	public int gameType=-1;
 	public int newStatusDebug=-1;
 	public int actualStatus;
@@ -78,7 +85,7 @@ public class MissionController : MonoBehaviour {
 		
 		if(missionStatus==FSM_STARTING)
 		{
-			if(Time.realtimeSinceStartup>=(statusLife+timeToStart)) ChangeStatus(FSM_HOWTO);
+			if(statusLife>=timeToStart) ChangeStatus(FSM_HOWTO);
 		}
 		else if(missionStatus==FSM_COUNTDOWN)
 		{
@@ -106,7 +113,6 @@ public class MissionController : MonoBehaviour {
 		
 		if(missionStatus==FSM_STARTING)
 		{
-			statusLife=Time.realtimeSinceStartup;
 			(GameObject.Find("SceneFade").GetComponent(typeof(sceneFade)) as sceneFade).FadeIn();
 			
 		}
@@ -131,7 +137,6 @@ public class MissionController : MonoBehaviour {
 		}
 		else if(missionStatus==FSM_TIMEOUT)
 		{
-			statusLife=Time.realtimeSinceStartup;
 		}
 		else if(missionStatus==FSM_RESULT)
 		{
