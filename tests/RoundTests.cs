@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>A round's states, its HUD, its ends and the pause, through a mission scene.</summary>
+public class RoundTests
+{
+	static MissionController Controller() { return Play.Find<MissionController>("MissionController"); }
+	static ScorerManager Scorer() { return Play.Find<ScorerManager>("MissionController"); }
+	static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+	[Fact]
+	public void MetroRoundCountsDownPlaysTimesOutShowsTheResultAndGoesBack()
+	{
+		Play.Scene(1, MissionController.GAMETYPE_METRO);
+		EngineHost.Step();
+		Assert.Equal(0, Controller().actualStatus);
+		Assert.Null(GameObject.Find("LifeBar"));
+		Assert.Null(GameObject.Find("LifeBarFrame"));
+		EngineHost.Run(1.1f);
+		Assert.True(Controller().IsCountDown());
+		Assert.Equal(0, GameObject.Find("SceneFade").renderer.material.color.a, 2);
+		EngineHost.Run(1);
+		Assert.Equal("2", Text("Countdown"));
+		EngineHost.Run(1);
+		Assert.Equal("1", Text("Countdown"));
+		EngineHost.Run(1.5f);
+		Assert.Null(GameObject.Find("Countdown"));
+		Assert.False(Controller().CanPlay());
+		EngineHost.Run(0.6f);
+		Assert.True(Controller().CanPlay());
+		EngineHost.Run(20);
+		Assert.Equal("40", Text("TimerText"));
+		EngineHost.Run(35.5f);
+		Assert.Equal("04", Text("TimerText"));
+		EngineHost.Run(5);
+		Assert.True(Controller().TimeOut());
+		Assert.Null(GameObject.Find("ResultScreen"));
+		EngineHost.Run(2);
+		Assert.True(Controller().IsResultScreen());
+		Assert.Equal(Scorer().missionPoints.ToString(), Text("ResultPoints"));
+		Assert.True(Play.Logged("Leaderboard: score " + Scorer().missionPoints));
+		EngineHost.Run(0.1f);
+		Play.Tap("BackToMenu");
+		EngineHost.Run(1.6f);
+		Assert.Equal(Scenes.Menu, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void PauseWhilePlayingStopsTimeAndShowsTheMenuObjectsButNotBefore()
+	{
+		Play.Scene(1, MissionController.GAMETYPE_STORY);
+		EngineHost.Run(2);
+		EngineHost.PauseApp();
+		Assert.Equal(1, Time.timeScale);
+		EngineHost.Run(4);
+		EngineHost.PauseApp();
+		Assert.Equal(0, Time.timeScale);
+		GameObject pause = GameObject.Find("PauseMenu");
+		Assert.True(pause.renderer.enabled);
+		Assert.True(pause.collider.enabled);
+		float gameTime = Controller().GetGameTime();
+		EngineHost.Run(1);
+		Assert.Equal(gameTime, Controller().GetGameTime());
+	}
+
+	[Fact]
+	public void ScorerManagerKeepsPointsAndLifeWithinTheirBounds()
+	{
+		Play.Scene(1, MissionController.GAMETYPE_STORY);
+		EngineHost.Step();
+		ScorerManager scorer = Scorer();
+		scorer.AddPoints(300);
+		EngineHost.Run(0.5f);
+		Assert.InRange(float.Parse(scorer.textMesh.text), 100, 200);
+		scorer.SubPoints(500);
+		Assert.Equal(0, scorer.GetPoints());
+		scorer.SetPoints(-20);
+		Assert.Equal(0, scorer.GetPoints());
+		scorer.SetPoints((int)scorer.maxMissionPoints);
+		Assert.True(scorer.MaxPointsReached());
+
+		scorer.DoDamage(60);
+		EngineHost.Run(1.5f);
+		Transform bar = GameObject.Find("LifeBar").transform;
+		Assert.Equal(0.6f, bar.localScale.x, 2);
+		Assert.Contains(((SpriteRenderer)GameObject.Find("Eyes").renderer).sprite.name, new[] { "lifebar_idle", "lifebar_scare" });
+		scorer.DoDamage(-500);
+		Assert.True(scorer.IsAlive());
+		scorer.DoDamage(500);
+		Assert.False(scorer.IsAlive());
+		scorer.RestoreLife();
+		scorer.HideLife();
+		scorer.DoDamage(500);
+		Assert.True(scorer.IsAlive());
+	}
+
+	[Fact]
+	public void SurvivalCountsPointsByPlayTime()
+	{
+		Play.Scene(1, MissionController.GAMETYPE_SURVIVAL);
+		EngineHost.Run(5);
+		Assert.Equal(0, Scorer().GetPoints());
+		EngineHost.Run(2);
+		Assert.InRange(Scorer().GetPoints(), 1700, 2100);
+	}
+}
