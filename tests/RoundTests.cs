@@ -16,6 +16,7 @@ public class RoundTests
 		Assert.Equal(0, Controller().actualStatus);
 		Assert.Null(GameObject.Find("LifeBar"));
 		Assert.Null(GameObject.Find("LifeBarFrame"));
+		Assert.Equal(100 * 800 / 480f, GameObject.Find("HudFrame").guiTexture.pixelInset.width, 2);
 		EngineHost.Run(1.1f);
 		Assert.True(Controller().IsCountDown());
 		Assert.Equal(0, GameObject.Find("SceneFade").renderer.material.color.a, 2);
