@@ -20,6 +20,7 @@ public class Wind : MonoBehaviour {
 	public void StartMission()
 	{
 		 isRunning = true;
+		StartCoroutine("WindChange");
 	}
 
 	public void End()
