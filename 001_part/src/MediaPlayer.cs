@@ -84,7 +84,7 @@ public class MediaPlayer : MonoBehaviour {
 	public virtual void MoveNoteInstances()
 	{	
 		float k;
-		noteInstances.ForEach((Note note) => {
+		new List<Note>(noteInstances).ForEach((Note note) => {
 
 			// k is the note's progress between its spawn sample and its target sample; above 1 it
 			// drifts from output toward exit, and past 1.1 it is removed.
@@ -290,7 +290,7 @@ public class MediaPlayer : MonoBehaviour {
 					isSample = IsSampleOnTime(initialSample, keys[i - 1].GetPulsation());
 					
 					if(isSample)
-						noteInstances.ForEach((Note note) => {
+						new List<Note>(noteInstances).ForEach((Note note) => {
 						
 						if(note.endSample == initialSample && note.key == i){
 							noteInstances.Remove(note);
