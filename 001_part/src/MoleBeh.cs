@@ -52,6 +52,7 @@ public class MoleBeh : MonoBehaviour {
     {
         if (running)
         {
+            bool wasShown = life <= maxLife;
             life += Time.deltaTime;
 
             float newCoord;
@@ -74,8 +75,9 @@ public class MoleBeh : MonoBehaviour {
                 transform.position = new Vector3(transform.position.x, transform.position.y, newCoord);
             }
 
-            // running stays true until DissapearByTime calls Disappear 0.1 s later.
-            if (life >maxLife){
+            // running stays true until DissapearByTime calls Disappear 0.1 s later, so Hide is
+            // called only on the frame life passes maxLife.
+            if (life >maxLife && wasShown){
                 // Desechar
                 Hide();
             }
