@@ -40,7 +40,7 @@ public static partial class Scenes
 			mole.transform.localScale = new Vector3(2, 1, 2);
 			Item(mole, "moles");
 			BoxOn(mole, new Vector3(1, 0.2f, 1));
-			mole.AddComponent<MoleBeh>();
+			mole.AddComponent<MoleBeh>().maxLife = 3;
 			GameObject item = Item(Obj("WantedItem", new Vector3(0, 0.1f, -0.1f), mole.transform, "WantedItem"), "items");
 			item.transform.localScale = new Vector3(0.5f, 1, 0.5f);
 			item.renderer.enabled = false;
