@@ -98,7 +98,7 @@ public class RoundTests
 	[Fact]
 	public void SurvivalCountsPointsByPlayTime()
 	{
-		Play.Scene(1, MissionController.GAMETYPE_SURVIVAL);
+		Play.Scene(6, MissionController.GAMETYPE_SURVIVAL);
 		EngineHost.Run(5);
 		Assert.Equal(0, Scorer().GetPoints());
 		EngineHost.Run(2);
