@@ -134,17 +134,15 @@ public class Mission3Tests
 		Play.Find<MissionController>("MissionController").maxGameTime = 8;
 		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
 		scorer.DoDamage(90);
-		EngineHost.Run(4);
 		// the first miss ends story and survival; metro takes no damage and ends by time
-		Assert.Equal(type != 1, Play.Logged("NEW STATUS : 5"));
-		if (type == 1)
-		{
-			EngineHost.Run(7);
-			Assert.True(Play.Logged("NEW STATUS : 4") && Play.Logged("NEW STATUS : 5"));
-		}
+		string end = type == 1 ? "NEW STATUS : 4" : "NEW STATUS : 5";
+		for (int i = 0; i < 600 && !Play.Logged(end); i++) EngineHost.Step();
+		if (type == 1) Assert.InRange(Time.time, 13, 13.1f);
+		else Assert.InRange(Time.time, 7.5f, 8.5f);
 		int shown = Count("Activate!");
 		EngineHost.Run(3);
 		Assert.Equal(shown, Count("Activate!"));
+		Assert.True(Play.Logged("NEW STATUS : 5"));
 	}
 
 	[Fact]
