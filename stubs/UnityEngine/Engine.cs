@@ -318,7 +318,7 @@ namespace UnityEngine
 				{
 					if (type == typeof(Behaviour) && f.Name != "enabled") continue;
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-					if (f.IsNotSerialized || !(engineType || serialized)) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engineType || serialized)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}
@@ -395,10 +395,13 @@ namespace UnityEngine
 
 		static bool IsShown(GameObject g)
 		{
-			return (g.renderer && g.renderer.enabled) || g.GetComponent<TextMesh>() != null || (g.guiTexture && g.guiTexture.enabled);
+			TextMesh text = g.GetComponent<TextMesh>();
+			if (g.guiTexture && g.guiTexture.enabled) return true;
+			if (g.renderer) return g.renderer.enabled && g.renderer.material.color.a > 0 && (text == null || text.text != "");
+			return text != null;
 		}
 
-		/// <summary>The text screen: one line for each shown object.</summary>
+		/// <summary>The text screen: one line for each shown object (enabled, not transparent, not an empty text).</summary>
 		public static List<string> Screenshot()
 		{
 			var lines = new List<string>();
