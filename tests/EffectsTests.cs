@@ -4,13 +4,12 @@ using Xunit;
 /// <summary>The effects the mission scenes carry, through their scenes.</summary>
 public class EffectsTests
 {
-	static MissionController Controller() { return Play.Find<MissionController>("MissionController"); }
 
 	static void ToPlay(int scene)
 	{
 		Play.Scene(scene, MissionController.GAMETYPE_STORY);
-		for (int i = 0; i < 400 && !Controller().CanPlay(); i++) EngineHost.Step();
-		Assert.True(Controller().CanPlay());
+		for (int i = 0; i < 400 && !Play.Controller.CanPlay(); i++) EngineHost.Step();
+		Assert.True(Play.Controller.CanPlay());
 	}
 
 	[Fact]
@@ -22,7 +21,7 @@ public class EffectsTests
 		EngineHost.Run(3);
 		Assert.True(moon.localPosition.x < moonStart.x && moon.localPosition.x > -93);
 		Assert.True(moon.renderer.material.color.a > 0);
-		Assert.Equal(300 + 925 * Controller().GetGameTime() / 60, sky.localPosition.z, 1);
+		Assert.Equal(300 + 925 * Play.Controller.GetGameTime() / 60, sky.localPosition.z, 1);
 		Assert.InRange(sky.renderer.material.color.a, 1e-7f, 0.01f);
 		float alpha = smoke.renderer.material.color.a;
 		Assert.True(alpha > 0);
@@ -54,7 +53,7 @@ public class EffectsTests
 		Vector3 expected = Quaternion.Euler(90, 0, 3 * Time.time) * Vector3.right;
 		Assert.True(Vector3.Distance(expected, ray.localRotation * Vector3.right) < 0.02f);
 
-		for (int i = 0; i < 400 && !Controller().CanPlay(); i++) EngineHost.Step();
+		for (int i = 0; i < 400 && !Play.Controller.CanPlay(); i++) EngineHost.Step();
 		EngineHost.Run(1);
 		shown = System.Array.Find(scenes, s => s.position.x == 0);
 		float bullX = Mathf.Abs(shown.GetChild(0).localPosition.x);

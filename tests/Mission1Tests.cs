@@ -6,7 +6,6 @@ using Xunit;
 public class Mission1Tests
 {
 	static Mission_1 Mission { get { return Play.Find<Mission_1>("MissionController"); } }
-	static ScorerManager Scorer { get { return Play.Find<ScorerManager>("MissionController"); } }
 	static MoleBeh Mole(int i) { return GameObject.Find("Mole" + i).GetComponent<MoleBeh>(); }
 
 	/// <summary>Shows the wanted item in hole 0 and another in hole 1 during the countdown; play has begun when it returns.</summary>
@@ -55,17 +54,17 @@ public class Mission1Tests
 		Assert.NotEqual(camAt, cam.position);
 		EngineHost.Run(0.4f);
 		Assert.Equal(camAt, cam.position);
-		Assert.InRange(Scorer.tempLifePoints, 89, 91);
-		Assert.Equal(0, Scorer.missionPoints);
+		Assert.InRange(Play.Scorer.tempLifePoints, 89, 91);
+		Assert.Equal(0, Play.Scorer.missionPoints);
 
 		Play.Tap("Mole0");
 		Assert.False(Mole(0).renderer.enabled);
-		Assert.Equal(400, Scorer.missionPoints);
+		Assert.Equal(400, Play.Scorer.missionPoints);
 		Spam popup = ((Spam[])Object.FindObjectsOfType(typeof(Spam))).Single(s => s.text.GetComponent<TextMesh>().text == "+400");
 		Vector3 hole = Mole(0).transform.parent.position;
 		Assert.Equal(new Vector3(hole.x, 20, hole.z), popup.transform.position);
 		EngineHost.Run(0.4f);
-		Assert.InRange(Scorer.tempLifePoints, 89, 91);
+		Assert.InRange(Play.Scorer.tempLifePoints, 89, 91);
 	}
 
 	[Fact]
@@ -82,21 +81,21 @@ public class Mission1Tests
 		Assert.False(Mole(0).isRunning());
 		Assert.False(Mole(1).isRunning());
 		Assert.Equal(Mole(0).transform.parent.position.z - 10, Mole(0).transform.position.z, 3);
-		Assert.InRange(Scorer.tempLifePoints, 96, 98);
+		Assert.InRange(Play.Scorer.tempLifePoints, 96, 98);
 
 		Mole(0).ActivateMole(0, 0, 0, id, id);
 		EngineHost.Run(1);
 		Mission.changeWantedMole();
 		EngineHost.Run(3.3f);
 		Assert.False(Mole(0).isRunning());
-		Assert.InRange(Scorer.tempLifePoints, 96, 98);
+		Assert.InRange(Play.Scorer.tempLifePoints, 96, 98);
 	}
 
 	[Fact]
 	public void StoryEndsAtThePointsTargetMetroOnTimeAndSurvivalOnlyWhenLifeRunsOut()
 	{
 		Play.Scene(1, MissionController.GAMETYPE_STORY);
-		Scorer.maxMissionPoints = 400;
+		Play.Scorer.maxMissionPoints = 400;
 		StageTwoItems();
 		Play.Tap("Mole0");
 		EngineHost.Step();
@@ -107,9 +106,9 @@ public class Mission1Tests
 		Assert.False(Mole(1).renderer.enabled);
 
 		Play.Scene(1, MissionController.GAMETYPE_METRO);
-		Play.Find<MissionController>("MissionController").maxGameTime = 1;
+		Play.Controller.maxGameTime = 1;
 		EngineHost.Run(5.2f);
-		Scorer.DoDamage(1000);
+		Play.Scorer.DoDamage(1000);
 		EngineHost.Run(0.5f);
 		Assert.True(Mission.isRunning);
 		Assert.False(Play.Logged("END BY"));
@@ -120,11 +119,11 @@ public class Mission1Tests
 		Assert.True(Play.Logged("Leaderboard: score"));
 
 		Play.Scene(1, MissionController.GAMETYPE_SURVIVAL);
-		Scorer.maxMissionPoints = 400;
+		Play.Scorer.maxMissionPoints = 400;
 		EngineHost.Run(6);
-		Assert.True(int.Parse(Scorer.textMesh.text) > 400);
+		Assert.True(int.Parse(Play.Scorer.textMesh.text) > 400);
 		Assert.True(Mission.isRunning);
-		Scorer.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		Assert.True(Play.Logged("END BY LIFE"));
 		Assert.False(Play.Logged("END BY POINTs"));

@@ -4,8 +4,6 @@ using Xunit;
 
 public class Mission2Tests
 {
-	static MissionController Controller { get { return Play.Find<MissionController>("MissionController"); } }
-	static ScorerManager Scorer { get { return Play.Find<ScorerManager>("MissionController"); } }
 	static Mission_2 Mission { get { return Play.Find<Mission_2>("MissionController"); } }
 
 	static ScoreByCollision Board() { return (ScoreByCollision)UnityEngine.Object.FindObjectOfType(typeof(ScoreByCollision)); }
@@ -14,8 +12,8 @@ public class Mission2Tests
 	static void ToPlay(int gameType)
 	{
 		Play.Scene(2, gameType);
-		for (int i = 0; i < 300 && !Controller.CanPlay(); i++) EngineHost.Step();
-		Assert.True(Controller.CanPlay());
+		for (int i = 0; i < 300 && !Play.Controller.CanPlay(); i++) EngineHost.Step();
+		Assert.True(Play.Controller.CanPlay());
 		EngineHost.Step();
 	}
 
@@ -39,12 +37,12 @@ public class Mission2Tests
 	{
 		Play.Scene(2, 0);
 		EngineHost.Run(1.1f);
-		Assert.True(Controller.IsCountDown());
+		Assert.True(Play.Controller.IsCountDown());
 		GameObject player = Mission.player, calibration = GameObject.FindGameObjectWithTag("CalibrationDartboard");
 		Assert.True(player.activeSelf);
 		Assert.Equal(player.transform.position.y + 5, calibration.transform.position.y, 1);
 		EngineHost.Run(3.1f);
-		Assert.True(Controller.CanPlay());
+		Assert.True(Play.Controller.CanPlay());
 		Assert.False(calibration.activeSelf);
 
 		ScoreByCollision target = Board();
@@ -60,11 +58,11 @@ public class Mission2Tests
 		RunUntilGone(target);
 		Assert.True(player.transform.position.y > risen);
 		Assert.Equal(player.transform.position.y - 10, Camera.main.transform.position.y, 3);
-		Assert.InRange(Scorer.missionPoints, 950, 1000);
+		Assert.InRange(Play.Scorer.missionPoints, 950, 1000);
 		Spam popup = (Spam)player.GetComponentInChildren(typeof(Spam));
 		Assert.StartsWith("+", popup.text.GetComponent<TextMesh>().text);
 		EngineHost.Run(0.5f);
-		Assert.Equal(100, Scorer.tempLifePoints, 1);
+		Assert.Equal(100, Play.Scorer.tempLifePoints, 1);
 	}
 
 	[Fact]
@@ -80,15 +78,15 @@ public class Mission2Tests
 		EngineHost.SetAxes(0, 0);
 		EngineHost.Run(4);
 		Assert.Equal("3", count.text);
-		Assert.True(Controller.IsCountDown());
+		Assert.True(Play.Controller.IsCountDown());
 
 		EngineHost.SetAxes(-1, 0);
 		EngineHost.Run(0.4f);
 		EngineHost.SetAxes(0, 0);
 		EngineHost.Run(2.5f);
-		Assert.True(Controller.IsCountDown());
+		Assert.True(Play.Controller.IsCountDown());
 		EngineHost.Run(0.5f);
-		Assert.True(Controller.CanPlay());
+		Assert.True(Play.Controller.CanPlay());
 	}
 
 	[Fact]
@@ -97,16 +95,16 @@ public class Mission2Tests
 		ToPlay(0);
 		// Half the way from the centre to the rim of a board 6 wide: half the 1000.
 		RunUntilGone(BoardBeside(1.5f));
-		Assert.InRange(Scorer.missionPoints, 495, 505);
+		Assert.InRange(Play.Scorer.missionPoints, 495, 505);
 		Spam popup = (Spam)Mission.player.GetComponentInChildren(typeof(Spam));
 		Assert.Equal("+500", popup.text.GetComponent<TextMesh>().text);
 
 		ToPlay(2);
-		Scorer.DoDamage(20);
+		Play.Scorer.DoDamage(20);
 		RunUntilGone(BoardBeside(0));
 		EngineHost.Run(0.5f);
 		// 80 healed by 3 * 1000 / 600.
-		Assert.InRange(Scorer.tempLifePoints, 84, 86);
+		Assert.InRange(Play.Scorer.tempLifePoints, 84, 86);
 		Assert.Null(Mission.player.GetComponentInChildren(typeof(Spam)));
 	}
 
@@ -118,27 +116,27 @@ public class Mission2Tests
 		Transform player = Mission.player.transform;
 		while (player.position.y < target.transform.position.y + 5) EngineHost.Step();
 		Assert.True(target);
-		Assert.Equal(100, Scorer.tempLifePoints, 1);
+		Assert.Equal(100, Play.Scorer.tempLifePoints, 1);
 
 		RunUntilGone(target);
 		Assert.True(Camera.main.transform.position.y > target.transform.position.y);
 		EngineHost.Run(0.5f);
-		Assert.InRange(Scorer.tempLifePoints, 89, 91);
-		Assert.Equal(0, Scorer.missionPoints);
+		Assert.InRange(Play.Scorer.tempLifePoints, 89, 91);
+		Assert.Equal(0, Play.Scorer.missionPoints);
 	}
 
 	static void AssertEnded()
 	{
 		Assert.True(Mission.isEnd);
 		Assert.False(Mission.player.activeSelf);
-		Assert.True(Controller.IsResultScreen());
+		Assert.True(Play.Controller.IsResultScreen());
 	}
 
 	[Fact]
 	public void StoryEndsAtThePointsTargetOrWithoutLifeMetroAtItsTimeOutSurvivalWithoutLife()
 	{
 		ToPlay(0);
-		Scorer.AddPoints(10000);
+		Play.Scorer.AddPoints(10000);
 		EngineHost.Step();
 		AssertEnded();
 		Assert.True(Play.Logged("Leaderboard: achievement"));
@@ -146,29 +144,29 @@ public class Mission2Tests
 		Assert.Null(Board());
 
 		ToPlay(0);
-		Scorer.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		AssertEnded();
 		Assert.False(Play.Logged("Leaderboard: achievement"));
 
 		ToPlay(1);
-		Scorer.DoDamage(100);
-		Scorer.AddPoints(10000);
-		Controller.maxGameTime = 1;
+		Play.Scorer.DoDamage(100);
+		Play.Scorer.AddPoints(10000);
+		Play.Controller.maxGameTime = 1;
 		EngineHost.Run(0.8f);
 		Assert.False(Mission.isEnd);
 		EngineHost.Run(0.4f);
-		Assert.True(Controller.TimeOut());
+		Assert.True(Play.Controller.TimeOut());
 		Assert.True(Mission.isEnd);
 		EngineHost.Run(2.1f);
-		Assert.True(Controller.IsResultScreen());
+		Assert.True(Play.Controller.IsResultScreen());
 
 		ToPlay(2);
-		Scorer.maxMissionPoints = 500;
+		Play.Scorer.maxMissionPoints = 500;
 		EngineHost.Run(1);
-		Assert.True(Scorer.missionPoints > 500);
+		Assert.True(Play.Scorer.missionPoints > 500);
 		Assert.False(Mission.isEnd);
-		Scorer.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		AssertEnded();
 	}

@@ -51,7 +51,7 @@ public class Mission3Tests
 		EngineHost.Run(4.5f);
 		Crew crew = (Crew)Object.FindObjectOfType(typeof(Crew));
 		Assert.InRange(crew.renderer.material.color.r, 0.84f, 0.85f);
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 
 		TapOnTime(NextShown());
 		Assert.InRange(scorer.missionPoints, 85, 100);
@@ -97,7 +97,7 @@ public class Mission3Tests
 	{
 		Play.Scene(3, 0);
 		EngineHost.Run(5.2f);
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 		Spotlight spot = Spots().First(s => !s.isRunning);
 		spot.Activate(20, 10, true, 0.3f, 6, 7, 0);
 		while (spot.isRunning) EngineHost.Step();
@@ -131,8 +131,8 @@ public class Mission3Tests
 	{
 		Play.Scene(3, type);
 		EngineHost.Run(5.1f);
-		Play.Find<MissionController>("MissionController").maxGameTime = 8;
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		Play.Controller.maxGameTime = 8;
+		ScorerManager scorer = Play.Scorer;
 		scorer.DoDamage(90);
 		// the first miss ends story and survival; metro takes no damage and ends by time
 		string end = type == 1 ? "NEW STATUS : 4" : "NEW STATUS : 5";
@@ -150,7 +150,7 @@ public class Mission3Tests
 	{
 		Play.Scene(3, 0);
 		EngineHost.Run(5.5f);
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 		scorer.missionPoints = (int)scorer.maxMissionPoints;
 		EngineHost.Step();
 		Assert.True(Play.Logged("Leaderboard: achievement") && Play.Logged("NEW STATUS : 5"));

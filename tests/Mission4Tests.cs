@@ -5,14 +5,13 @@ using Xunit;
 public class Mission4Tests
 {
 	static Transform Runner { get { return GameObject.Find("Runner").transform; } }
-	static ScorerManager Score { get { return Play.Find<ScorerManager>("MissionController"); } }
 	static BullFollower Bull(int lane) { return GameObject.Find("Bull" + lane).GetComponent<BullFollower>(); }
 
 	/// <summary>The scene of the given game type with the round's start cut to one second, just after it: the run has started.</summary>
 	static void ToPlay(int gameType)
 	{
 		Play.Scene(4, gameType);
-		MissionController round = Play.Find<MissionController>("MissionController");
+		MissionController round = Play.Controller;
 		round.timeToStart = round.countDowntime = 0;
 		EngineHost.Run(1.2f);
 	}
@@ -50,14 +49,14 @@ public class Mission4Tests
 		EngineHost.Run(6.6f);
 
 		Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Bokata"), b => b.renderer.enabled && b.transform.position.x < -3);
-		Assert.True(Score.missionPoints > 0);
+		Assert.True(Play.Scorer.missionPoints > 0);
 	}
 
 	[Fact]
 	public void EachTagChangesPointsAndLifeAsItShould()
 	{
 		ToPlay(0);
-		ScorerManager score = Score;
+		ScorerManager score = Play.Scorer;
 		score.missionPoints = 1000;
 		ObstacleSet set = GameObject.Find("ObstacleSet").GetComponent<ObstacleSet>();
 		GameObject bokata = GameObject.FindGameObjectWithTag("Bokata");
@@ -126,7 +125,7 @@ public class Mission4Tests
 		BullSet set = GameObject.Find("BullSet").GetComponent<BullSet>();
 		set.firstBullWaitTime = 1000;
 		GameObject.Find("ObstacleSet").GetComponent<ObstacleSet>().EndRunning();
-		Score.missionPoints = 1000;
+		Play.Scorer.missionPoints = 1000;
 		BullFollower same = Bull(3), other = Bull(2);
 		foreach (BullFollower bull in new[] { same, other })
 		{
@@ -140,8 +139,8 @@ public class Mission4Tests
 		other.StartRun();
 		EngineHost.Run(2);
 
-		Assert.Equal(500, Score.missionPoints);
-		Assert.Equal(75, Score.tempLifePoints, 0);
+		Assert.Equal(500, Play.Scorer.missionPoints);
+		Assert.Equal(75, Play.Scorer.tempLifePoints, 0);
 		Assert.True(same.transform.position.x > 15 && other.transform.position.x > 15);
 		Assert.True(same.renderer.enabled && same.collider.enabled);
 
@@ -150,14 +149,14 @@ public class Mission4Tests
 		Assert.True(same.transform.position.x < same.limits.x);
 		EngineHost.Run(2);
 		Assert.InRange(same.transform.position.x, same.limits.x - 1, same.limits.y + 1);
-		Assert.Equal(500, Score.missionPoints);
+		Assert.Equal(500, Play.Scorer.missionPoints);
 	}
 
 	[Fact]
 	public void StoryEndsAtThePointsTargetSurvivalWhenLifeIsGoneMetroAtTimeOut()
 	{
 		ToPlay(0);
-		Score.missionPoints = 10000;
+		Play.Scorer.missionPoints = 10000;
 		EngineHost.Step();
 		Assert.True(Play.Logged("Leaderboard: achievement") && Play.Logged("NEW STATUS : 5"));
 		int waves = EngineHost.log.Count(l => l.StartsWith("OBJETOS"));
@@ -165,17 +164,17 @@ public class Mission4Tests
 		set.barrel.GetComponent<Blocker>().Activate(Vector3.zero);
 		set.barrel.transform.position = Runner.position;
 		Assert.Equal(5, RunOneSecond(), 1);
-		Assert.Equal(10000, Score.missionPoints);
+		Assert.Equal(10000, Play.Scorer.missionPoints);
 		EngineHost.Run(2);
 		Assert.Equal(waves, EngineHost.log.Count(l => l.StartsWith("OBJETOS")));
 		Assert.True(GameObject.Find("BullSet").transform.position.x > 10);
 
 		ToPlay(2);
-		Score.maxMissionPoints = 500;
+		Play.Scorer.maxMissionPoints = 500;
 		EngineHost.Run(1);
-		Assert.True(Score.MaxPointsReached());
+		Assert.True(Play.Scorer.MaxPointsReached());
 		Assert.Equal(0, RunOneSecond(), 1);
-		Score.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		Assert.True(Play.Logged("NEW STATUS : 5"));
 		Assert.Equal(5, RunOneSecond(), 1);
@@ -183,12 +182,12 @@ public class Mission4Tests
 		ToPlay(1);
 		BullFollower bull = Bull(0);
 		float start = bull.limits.x;
-		Score.DoDamage(100);
-		Score.missionPoints = 10500;
+		Play.Scorer.DoDamage(100);
+		Play.Scorer.missionPoints = 10500;
 		EngineHost.Step();
 		Assert.Equal(start - 0.2f + 35, bull.limits.x, 2);
 		Assert.Equal(0, RunOneSecond(), 1);
-		Play.Find<MissionController>("MissionController").newStatusDebug = 4;
+		Play.Controller.newStatusDebug = 4;
 		Assert.Equal(5, RunOneSecond(), 1);
 		Assert.False(Play.Logged("NEW STATUS : 5"));
 		EngineHost.Run(1.1f);

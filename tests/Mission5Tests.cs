@@ -27,7 +27,7 @@ public class Mission5Tests
 	{
 		Play.Scene(5, 0);
 		MediaPlayer media = Media();
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 		Until(() => Play.Logged("COUNTDOWN STARTED"));
 		EngineHost.Run(0.5f);
 		Assert.True(media.IsPlaying());
@@ -84,7 +84,7 @@ public class Mission5Tests
 		Play.Scene(5, 0);
 		MediaPlayer media = Media();
 		Key[] keys = media.keys;
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 		ToSample(84000);
 		scorer.RestoreLife();
 
@@ -118,7 +118,7 @@ public class Mission5Tests
 		Play.Scene(5, 0);
 		MediaPlayer media = Media();
 		PowerBar bar = media.powerBar;
-		ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+		ScorerManager scorer = Play.Scorer;
 		Until(() => Play.Logged("COUNTDOWN STARTED"));
 		for (int i = 0; i < 5; i++) bar.Hit();
 		EngineHost.Run(0.6f);
@@ -154,8 +154,8 @@ public class Mission5Tests
 		{
 			Play.Scene(5, type);
 			MediaPlayer media = Media();
-			MissionController round = Play.Find<MissionController>("MissionController");
-			ScorerManager scorer = Play.Find<ScorerManager>("MissionController");
+			MissionController round = Play.Controller;
+			ScorerManager scorer = Play.Scorer;
 			Until(() => Play.Logged("COUNTDOWN STARTED"));
 			EngineHost.Step();
 			scorer.maxMissionPoints = 0;

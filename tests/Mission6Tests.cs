@@ -5,7 +5,6 @@ using Xunit;
 public class Mission6Tests
 {
 	static Mission_6 Mission { get { return Play.Find<Mission_6>("MissionController"); } }
-	static ScorerManager Scorer { get { return Play.Find<ScorerManager>("MissionController"); } }
 	static PlayerCollision Collision { get { return Mission.player.GetComponent<PlayerCollision>(); } }
 	static float PlayerX { get { return Mission.player.transform.position.x; } }
 	static bool ResultShown { get { return GameObject.Find("ResultScreen") != null; } }
@@ -70,26 +69,26 @@ public class Mission6Tests
 
 		FallingStuff man = Drop(FallingStuff.Type.Man, 0, -1.5f);
 		EngineHost.Run(0.2f);
-		Assert.Equal(250, Scorer.missionPoints);
+		Assert.Equal(250, Play.Scorer.missionPoints);
 		Assert.Equal(30, collision.skillPoints);
 		float y = man.transform.position.y;
 		EngineHost.Run(0.3f);
 		Assert.True(man.gameObject.activeSelf);
 		Assert.True(man.transform.position.y > y);
-		Assert.Equal(250, Scorer.missionPoints);
+		Assert.Equal(250, Play.Scorer.missionPoints);
 
-		Scorer.DoDamage(10);
+		Play.Scorer.DoDamage(10);
 		FallingStuff good = Drop(FallingStuff.Type.Good, 0, -1.5f);
 		EngineHost.Run(0.5f);
-		Assert.Equal(300, Scorer.missionPoints);
+		Assert.Equal(300, Play.Scorer.missionPoints);
 		Assert.Equal(50, collision.skillPoints);
 		Assert.False(good.gameObject.activeSelf);
 		Assert.Equal(1, collision.goodExplosion.GetInteger("Ray"));
-		Assert.InRange(Scorer.tempLifePoints, 90.5f, 91.5f);
+		Assert.InRange(Play.Scorer.tempLifePoints, 90.5f, 91.5f);
 
 		FallingStuff bad = Drop(FallingStuff.Type.Bad, 0, -1.5f);
 		EngineHost.Run(0.2f);
-		Assert.Equal(300, Scorer.missionPoints);
+		Assert.Equal(300, Play.Scorer.missionPoints);
 		Assert.Equal(0, collision.skillPoints);
 		Assert.False(bad.gameObject.activeSelf);
 		Assert.Equal(1, collision.badExplosion.GetInteger("Boom"));
@@ -99,7 +98,7 @@ public class Mission6Tests
 		EngineHost.PointerMove(400, 100);
 		EngineHost.Run(0.5f);
 		Assert.InRange(PlayerX - x, 0.01f, 0.5f);
-		Assert.InRange(Scorer.tempLifePoints, 87.5f, 88.5f);
+		Assert.InRange(Play.Scorer.tempLifePoints, 87.5f, 88.5f);
 	}
 
 	[Fact]
@@ -112,8 +111,8 @@ public class Mission6Tests
 		EngineHost.Run(1);
 		Assert.False(man.gameObject.activeSelf);
 		Assert.Equal(-60, Collision.skillPoints);
-		Assert.Equal(0, Scorer.missionPoints);
-		Assert.InRange(Scorer.tempLifePoints, 79.5f, 80.5f);
+		Assert.Equal(0, Play.Scorer.missionPoints);
+		Assert.InRange(Play.Scorer.tempLifePoints, 79.5f, 80.5f);
 		Assert.Equal(1, EngineHost.log.Count(l => l == "Handheld.Vibrate"));
 	}
 
@@ -132,7 +131,7 @@ public class Mission6Tests
 	{
 		Play.Scene(6, 0);
 		EngineHost.Run(6);
-		Scorer.AddPoints(5000);
+		Play.Scorer.AddPoints(5000);
 		EngineHost.Step();
 		Assert.True(Play.Logged("Leaderboard: achievement ACHIEVEMENT_ID_1"));
 		Assert.True(Play.Logged("Leaderboard: achievement ACHIEVEMENT_ID_2"));
@@ -140,7 +139,7 @@ public class Mission6Tests
 
 		Play.Scene(6, 0);
 		EngineHost.Run(6);
-		Scorer.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		Assert.False(Play.Logged("Leaderboard: achievement"));
 		AssertEnded();
@@ -151,17 +150,17 @@ public class Mission6Tests
 	{
 		Play.Scene(6, 2);
 		EngineHost.Run(11);
-		Assert.True(Scorer.MaxPointsReached());
+		Assert.True(Play.Scorer.MaxPointsReached());
 		Assert.False(ResultShown);
-		Scorer.DoDamage(100);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Step();
 		AssertEnded();
 
 		Play.Scene(6, 1);
-		Play.Find<MissionController>("MissionController").maxGameTime = 3;
+		Play.Controller.maxGameTime = 3;
 		EngineHost.Run(6);
-		Scorer.AddPoints(5000);
-		Scorer.DoDamage(100);
+		Play.Scorer.AddPoints(5000);
+		Play.Scorer.DoDamage(100);
 		EngineHost.Run(1);
 		Assert.DoesNotContain("End", EngineHost.log);
 		EngineHost.Run(1.5f);

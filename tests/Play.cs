@@ -25,6 +25,10 @@ public static class Play
 		EngineHost.Tap(p.x, p.y);
 	}
 
+	/// <summary>The round's MissionController and ScorerManager, on the object tagged "MissionController".</summary>
+	public static MissionController Controller { get { return Find<MissionController>("MissionController"); } }
+	public static ScorerManager Scorer { get { return Find<ScorerManager>("MissionController"); } }
+
 	public static T Find<T>(string tag) where T : Component
 	{
 		return GameObject.FindGameObjectWithTag(tag).GetComponent<T>();

@@ -4,8 +4,6 @@ using Xunit;
 /// <summary>A round's states, its HUD, its ends and the pause, through a mission scene.</summary>
 public class RoundTests
 {
-	static MissionController Controller() { return Play.Find<MissionController>("MissionController"); }
-	static ScorerManager Scorer() { return Play.Find<ScorerManager>("MissionController"); }
 	static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
 
 	[Fact]
@@ -13,12 +11,12 @@ public class RoundTests
 	{
 		Play.Scene(1, MissionController.GAMETYPE_METRO);
 		EngineHost.Step();
-		Assert.Equal(0, Controller().actualStatus);
+		Assert.Equal(0, Play.Controller.actualStatus);
 		Assert.Null(GameObject.Find("LifeBar"));
 		Assert.Null(GameObject.Find("LifeBarFrame"));
 		Assert.Equal(100 * 800 / 480f, GameObject.Find("HudFrame").guiTexture.pixelInset.width, 2);
 		EngineHost.Run(1.1f);
-		Assert.True(Controller().IsCountDown());
+		Assert.True(Play.Controller.IsCountDown());
 		Assert.Equal(0, GameObject.Find("SceneFade").renderer.material.color.a, 2);
 		EngineHost.Run(1);
 		Assert.Equal("2", Text("Countdown"));
@@ -26,20 +24,20 @@ public class RoundTests
 		Assert.Equal("1", Text("Countdown"));
 		EngineHost.Run(1.5f);
 		Assert.Null(GameObject.Find("Countdown"));
-		Assert.False(Controller().CanPlay());
+		Assert.False(Play.Controller.CanPlay());
 		EngineHost.Run(0.6f);
-		Assert.True(Controller().CanPlay());
+		Assert.True(Play.Controller.CanPlay());
 		EngineHost.Run(20);
 		Assert.Equal("40", Text("TimerText"));
 		EngineHost.Run(35.5f);
 		Assert.Equal("04", Text("TimerText"));
 		EngineHost.Run(5);
-		Assert.True(Controller().TimeOut());
+		Assert.True(Play.Controller.TimeOut());
 		Assert.Null(GameObject.Find("ResultScreen"));
 		EngineHost.Run(2);
-		Assert.True(Controller().IsResultScreen());
-		Assert.Equal(Scorer().missionPoints.ToString(), Text("ResultPoints"));
-		Assert.True(Play.Logged("Leaderboard: score " + Scorer().missionPoints));
+		Assert.True(Play.Controller.IsResultScreen());
+		Assert.Equal(Play.Scorer.missionPoints.ToString(), Text("ResultPoints"));
+		Assert.True(Play.Logged("Leaderboard: score " + Play.Scorer.missionPoints));
 		EngineHost.Run(0.1f);
 		Play.Tap("BackToMenu");
 		EngineHost.Run(1.6f);
@@ -59,9 +57,9 @@ public class RoundTests
 		GameObject pause = GameObject.Find("PauseMenu");
 		Assert.True(pause.renderer.enabled);
 		Assert.True(pause.collider.enabled);
-		float gameTime = Controller().GetGameTime();
+		float gameTime = Play.Controller.GetGameTime();
 		EngineHost.Run(1);
-		Assert.Equal(gameTime, Controller().GetGameTime());
+		Assert.Equal(gameTime, Play.Controller.GetGameTime());
 	}
 
 	[Fact]
@@ -69,7 +67,7 @@ public class RoundTests
 	{
 		Play.Scene(1, MissionController.GAMETYPE_STORY);
 		EngineHost.Step();
-		ScorerManager scorer = Scorer();
+		ScorerManager scorer = Play.Scorer;
 		scorer.AddPoints(300);
 		EngineHost.Run(0.5f);
 		Assert.InRange(float.Parse(scorer.textMesh.text), 100, 200);
@@ -100,8 +98,8 @@ public class RoundTests
 	{
 		Play.Scene(6, MissionController.GAMETYPE_SURVIVAL);
 		EngineHost.Run(5);
-		Assert.Equal(0, Scorer().GetPoints());
+		Assert.Equal(0, Play.Scorer.GetPoints());
 		EngineHost.Run(2);
-		Assert.InRange(Scorer().GetPoints(), 1700, 2100);
+		Assert.InRange(Play.Scorer.GetPoints(), 1700, 2100);
 	}
 }
