@@ -322,7 +322,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 		bool playing, paused;
 		double seconds;
 
@@ -343,9 +342,7 @@ namespace UnityEngine
 		{
 			if (!playing || !clip) return;
 			seconds += dt;
-			if (seconds < clip.length) return;
-			if (loop) seconds %= Math.Max(clip.length, 1e-3f);
-			else Stop();
+			if (seconds >= clip.length) Stop();
 		}
 	}
 }
