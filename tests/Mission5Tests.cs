@@ -53,7 +53,7 @@ public class Mission5Tests
 	}
 
 	[Fact]
-	public void TheChartNamesItsSongEmptyChordsLightOneRandomKeyAndTheSongStartsOverAtItsEnd()
+	public void TheChartNamesItsSongEmptyChordsLightOneRandomKeyAndTheSongStartsOverAtItsEndWithNoTapsRecorded()
 	{
 		Play.Scene(5, 1, 7);
 		MediaPlayer media = Media();
@@ -69,6 +69,11 @@ public class Mission5Tests
 		Assert.Equal(new[] { picks[1] }, keysAt(96000));
 		Assert.Equal(new[] { 1, 4 }, keysAt(88000));
 		Assert.Equal("NoteStar(Clone)", Notes().Single(n => n.endSample == 104000 && n.key == 2).name);
+		Until(() => media.GetTimeSamples() > 120000 - 160);
+		Play.Tap("Key1");
+		EngineHost.Run(0.1f);
+		float once = media.GetScorer();
+		Assert.True(once > 0);
 
 		int last = 0;
 		Until(() => { int now = media.GetTimeSamples(), was = last; last = now; return now < was; });
@@ -76,6 +81,8 @@ public class Mission5Tests
 		Assert.True(media.IsPlaying());
 		EngineHost.Run(1.1f);
 		Assert.Contains(Notes(), n => n.endSample == 48000);
+		ToSample(126000);
+		Assert.Equal(once, media.GetScorer());
 	}
 
 	[Fact]

@@ -116,6 +116,8 @@ public class MediaPlayer : MonoBehaviour {
 	}
 	
 	public virtual void Play(){
+		// Each pass of the song begins with no recorded taps.
+		foreach(Key k in keys) k.Start();
 		media.Play();
 
 		StartCoroutine("ShowNotes", tabs);
