@@ -34,9 +34,7 @@ public class LonePartsTests
 			EngineHost.Run(2.9f);
 			Assert.Equal(force, wind.GetWindForce());
 			Assert.Equal(1 + force.magnitude / 2, arrow.transform.localScale.z, 2);
-			float angle = (float)System.Math.Atan2(-force.z, force.x);
-			Vector3 pointing = Quaternion.Euler(0, (angle - 90) * 180 / Mathf.PI, 180) * Vector3.forward;
-			Assert.True(Vector3.Distance(pointing, arrow.transform.forward) < 1e-3f);
+			Assert.True(Vector3.Distance(-force.normalized, arrow.transform.forward) < 1e-3f);
 			EngineHost.Run(0.1f);
 			last = force;
 		}

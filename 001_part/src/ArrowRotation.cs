@@ -12,7 +12,7 @@ public class ArrowRotation : MonoBehaviour {
     {
         // The start yaw is kept in radians because the lerp result is converted back to degrees.
         this.initEulerY = transform.eulerAngles.y * Mathf.PI / 180;
-        this.endEulerY = angle - 90f;
+        this.endEulerY = angle - Mathf.PI / 2;
         // A force equal to maxStrenght doubles the arrow length.
         this.scale = 1.0f + force / maxStrenght;
         this.elapsedTime = 0.0f;
