@@ -11,9 +11,6 @@ public static partial class Scenes
 	{
 		Camera cam = MainCamera(new Vector3(0, -8, 0), Quaternion.identity, 25);
 		cam.gameObject.AddComponent<CamShake>();
-		FollowCam follow = cam.gameObject.AddComponent<FollowCam>();
-		follow.camLimitLeft = -10;
-		follow.camLimitRight = 10;
 		GameObject controller = Round(cam, "music_mission4");
 		// Mission_4 pauses music channel 3 until the run starts: the crowd on the fourth channel.
 		AudioManager music = Object.FindObjectOfType(typeof(AudioManager)) as AudioManager;
@@ -43,7 +40,6 @@ public static partial class Scenes
 		run.xDeccel = 30;
 		run.itemSound = Clip("item");
 		run.barrelSound = Clip("barrel");
-		follow.target = runner.transform;
 		controller.AddComponent<Mission_4>().runner = runner;
 
 		ObstacleSet set = Obj("ObstacleSet", Vector3.zero).AddComponent<ObstacleSet>();

@@ -61,15 +61,8 @@ public class EffectsTests
 	}
 
 	[Fact]
-	public void TheBullRunCameraFollowsWithinItsLimitsAndTheRhythmFlashHidesOnItsHideState()
+	public void TheRhythmFlashHidesOnItsHideState()
 	{
-		ToPlay(4);
-		Transform cam = Camera.main.transform, runner = GameObject.Find("Runner").transform;
-		float start = cam.position.x;
-		runner.position = new Vector3(25, runner.position.y, runner.position.z);
-		EngineHost.Step();
-		Assert.True(cam.position.x > start && cam.position.x <= 10);
-
 		Play.Scene(5, MissionController.GAMETYPE_STORY);
 		GameObject ray = GameObject.Find("BlueRay");
 		EngineHost.Step();

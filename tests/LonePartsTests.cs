@@ -45,6 +45,29 @@ public class LonePartsTests
 	}
 
 	[Fact]
+	public void FollowCamReachesItsRightLimitEasesTowardATargetWithinTheLimitsAndHoldsAtItsLeftLimit()
+	{
+		EngineHost.Reset(1);
+		FollowCam cam = Make<FollowCam>();
+		cam.camLimitLeft = -10;
+		cam.camLimitRight = 10;
+		Transform target = cam.target = new GameObject("Target").transform;
+		target.position = new Vector3(30, 0, 0);
+		EngineHost.Run(2);
+		Assert.Equal(10, cam.transform.position.x);
+
+		target.position = new Vector3(5, 0, 0);
+		EngineHost.Run(0.2f);
+		Assert.InRange(cam.transform.position.x, 5.5f, 9.9f);
+		EngineHost.Run(3);
+		Assert.Equal(5, cam.transform.position.x, 2);
+
+		target.position = new Vector3(-30, 0, 0);
+		EngineHost.Run(2);
+		Assert.Equal(-10, cam.transform.position.x);
+	}
+
+	[Fact]
 	public void PointPopupShowsThePointsFadingInThenHidesAfterItsTimeOrWhenTold()
 	{
 		EngineHost.Reset(1);
