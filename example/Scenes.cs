@@ -197,7 +197,7 @@ public static partial class Scenes
 		ripple.AddComponent<InputEffect>().texture = texture;
 		SpriteOn(Obj("MenuBackground", new Vector3(0, 0, 5)), "menu");
 		string[] types = { "Story", "Metro", "Survival" };
-		for (int i = 0; i < types.Length; i++) Button(types[i], new Vector3(-4 + 4 * i, 3.5f, 0), null, -1, i).doBoing = false;
+		for (int i = 0; i < types.Length; i++) Button(types[i], new Vector3(-4 + 4 * i, 3.5f, 0), null, Menu, i).doBoing = false;
 		for (int i = 1; i <= 6; i++) Button("Mission" + i, new Vector3(-8.75f + 2.5f * i, 1, 0), null, i);
 		Button("Comic", new Vector3(0, -1.5f, 0), null, Comic);
 		ShareButton.Social[] socials = { ShareButton.Social.None, ShareButton.Social.Facebook, ShareButton.Social.Twitter, ShareButton.Social.Plus };

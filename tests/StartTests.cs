@@ -24,7 +24,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void MenuSetsOptionsAndAMissionButtonClicksFadesAndLoadsItsMission()
+	public void MenuSetsOptionsATypeButtonStoresItsTypeAndLeadsBackAndAMissionButtonClicksFadesAndLoadsItsMission()
 	{
 		Play.Scene(Scenes.Menu);
 		EngineHost.Run(1.25f);
@@ -36,7 +36,11 @@ public class StartTests
 		Assert.Equal(0.8f, GameObject.Find("AudioSingleton").GetComponents<AudioSource>()[0].volume, 3);
 
 		Play.Tap("Metro");
+		Play.Tap("Survival");
+		EngineHost.Run(1.6f);
+		Play.Tap("Metro");
 		Assert.Equal(1, PlayerPrefs.GetInt("GameType"));
+		EngineHost.Run(1.6f);
 
 		GameObject button = GameObject.Find("Mission3");
 		Assert.NotEqual(1.5f, button.transform.localScale.x);
