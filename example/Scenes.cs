@@ -229,9 +229,11 @@ public static partial class Scenes
 
 		TextMesh points = TextOn(Obj("PointsText", new Vector3(-0.7f * w, 0.85f * h, 1), hud), "0");
 		TextMesh timer = TextOn(Obj("TimerText", new Vector3(0, 0.85f * h, 1), hud), "--");
-		SpriteOn(Obj("LifeBarFrame", new Vector3(0.6f * w, 0.85f * h, 1.1f), hud, "LifeBarHide"), "lifebar_frame");
+		GameObject lifeFrame = Obj("LifeBarFrame", new Vector3(0.6f * w, 0.85f * h, 1.1f), hud, "LifeBarHide");
+		SpriteOn(lifeFrame, "lifebar_frame");
 		SpriteOn(Obj("LifeBar", new Vector3(0.6f * w, 0.85f * h, 1), hud, "LifeBar"), "lifebar");
-		SpriteOn(Obj("Eyes", new Vector3(0.85f * w, 0.85f * h, 1), hud, "Eyes"), "lifebar_idle");
+		// The eyes hide with the frame where ScorerManager.HideLife hides the life bar.
+		SpriteOn(Obj("Eyes", new Vector3(0.25f * w, 0, -0.1f), lifeFrame.transform, "Eyes"), "lifebar_idle");
 		GameObject frame = Obj("HudFrame", Vector3.zero, hud);
 		frame.AddComponent<GUITexture>().pixelInset = new Rect(0, 0, 100, 50);
 		frame.AddComponent<ScorerResizer>();

@@ -14,6 +14,7 @@ public class RoundTests
 		Assert.Equal(0, Play.Controller.actualStatus);
 		Assert.Null(GameObject.Find("LifeBar"));
 		Assert.Null(GameObject.Find("LifeBarFrame"));
+		Assert.Null(GameObject.Find("Eyes"));
 		Assert.Equal(100 * 800 / 480f, GameObject.Find("HudFrame").guiTexture.pixelInset.width, 2);
 		EngineHost.Run(1.1f);
 		Assert.True(Play.Controller.IsCountDown());
