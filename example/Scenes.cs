@@ -250,9 +250,12 @@ public static partial class Scenes
 		back.doBoing = false;
 		result.SetActive(false);
 
+		// The pause screen covers the view in front of the round, so that a tap while paused lands on it.
 		GameObject pause = Obj("PauseMenu", new Vector3(0, 0, 1.2f), hud, "Menu");
+		pause.transform.localScale = new Vector3(2 * w, 2 * h, 1);
 		SpriteOn(pause, "pause").enabled = false;
 		BoxOn(pause, Vector3.one).enabled = false;
+		pause.AddComponent<ResumeButton>();
 
 		GameObject controller = Obj("MissionController", Vector3.zero, null, "MissionController");
 		MissionController mission = controller.AddComponent<MissionController>();

@@ -46,13 +46,15 @@ public class RoundTests
 	}
 
 	[Fact]
-	public void PauseWhilePlayingStopsTimeAndShowsTheMenuObjectsButNotBefore()
+	public void PauseWhilePlayingStopsTimeAndShowsTheMenuObjectsButNotBeforeAndATapOnThemResumes()
 	{
 		Play.Scene(1, MissionController.GAMETYPE_STORY);
 		EngineHost.Run(2);
 		EngineHost.PauseApp();
 		Assert.Equal(1, Time.timeScale);
-		EngineHost.Run(4);
+		EngineHost.Run(1.5f);
+		GameObject.Find("Mole0").GetComponent<MoleBeh>().ActivateMole(0, 0, 0, 0, 0);
+		EngineHost.Run(2.5f);
 		EngineHost.PauseApp();
 		Assert.Equal(0, Time.timeScale);
 		GameObject pause = GameObject.Find("PauseMenu");
@@ -61,6 +63,14 @@ public class RoundTests
 		float gameTime = Play.Controller.GetGameTime();
 		EngineHost.Run(1);
 		Assert.Equal(gameTime, Play.Controller.GetGameTime());
+
+		Play.Tap("Mole0");
+		Assert.False(Play.Logged("MOLE HIT"));
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(pause.renderer.enabled);
+		Assert.False(pause.collider.enabled);
+		EngineHost.Run(1);
+		Assert.True(Play.Controller.GetGameTime() > gameTime);
 	}
 
 	[Fact]
