@@ -138,13 +138,19 @@ public static partial class Scenes
 	}
 
 	/// <summary>A sprite button with a collider, in the camera's view.</summary>
-	public static RunScene Button(string name, Vector3 position, Transform parent, int nextScene, int gameType = -1)
+	public static GameObject Tappable(string name, Vector3 position, Transform parent)
 	{
 		GameObject go = Obj(name, position, parent);
 		go.transform.localScale = new Vector3(1.5f, 1, 1);
 		SpriteOn(go, "button_" + name);
 		BoxOn(go, new Vector3(1, 1, 0.2f));
-		RunScene run = go.AddComponent<RunScene>();
+		return go;
+	}
+
+	/// <summary>A button that leads on to a scene, storing a game type where it has one.</summary>
+	public static RunScene Button(string name, Vector3 position, Transform parent, int nextScene, int gameType = -1)
+	{
+		RunScene run = Tappable(name, position, parent).AddComponent<RunScene>();
 		run.nextScene = nextScene;
 		run.gameType = gameType;
 		run.onClickTexture = SpriteAsset("button_" + name + "_pressed");
@@ -246,8 +252,8 @@ public static partial class Scenes
 		SpriteOn(result, "result");
 		PointScreen pointScreen = result.AddComponent<PointScreen>();
 		pointScreen.pointsText = TextOn(Obj("ResultPoints", new Vector3(0, 0.3f * h, -0.1f), result.transform), "");
-		RunScene back = Button("BackToMenu", new Vector3(0, -0.5f * h, -0.1f), result.transform, Menu);
-		back.doBoing = false;
+		Tappable("Again", new Vector3(-0.3f * w, -0.5f * h, -0.1f), result.transform).AddComponent<ResultButton>().restart = true;
+		Tappable("Back", new Vector3(0.3f * w, -0.5f * h, -0.1f), result.transform).AddComponent<ResultButton>();
 		result.SetActive(false);
 
 		// The pause screen covers the view in front of the round, so that a tap while paused lands on it.

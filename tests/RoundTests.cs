@@ -7,7 +7,7 @@ public class RoundTests
 	static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
 
 	[Fact]
-	public void MetroRoundCountsDownPlaysTimesOutShowsTheResultAndGoesBack()
+	public void MetroRoundCountsDownPlaysTimesOutShowsTheResultPlaysAgainAndGoesBack()
 	{
 		Play.Scene(1, MissionController.GAMETYPE_METRO);
 		EngineHost.Step();
@@ -40,9 +40,16 @@ public class RoundTests
 		Assert.Equal(Play.Scorer.missionPoints.ToString(), Text("ResultPoints"));
 		Assert.True(Play.Logged("Leaderboard: score " + Play.Scorer.missionPoints));
 		EngineHost.Run(0.1f);
-		Play.Tap("BackToMenu");
+		Play.Tap("Again");
 		EngineHost.Run(1.6f);
-		Assert.Equal(Scenes.Menu, Application.loadedLevel);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(0, Play.Controller.actualStatus);
+		Assert.Equal(0, Play.Scorer.GetPoints());
+
+		Play.Controller.DebugShowResultScreen();
+		Play.Tap("Back");
+		EngineHost.Run(1.6f);
+		Assert.Equal(Scenes.Title, Application.loadedLevel);
 	}
 
 	[Fact]
