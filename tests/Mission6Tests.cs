@@ -61,6 +61,28 @@ public class Mission6Tests
 	}
 
 	[Fact]
+	public void ARowIsNeverAllBadAndTakesOnlyFreeObjectsTillThePoolIsFull()
+	{
+		Play.Scene(6, 2, 5);
+		EngineHost.Run(1.5f);
+		FallingStuff falling = Drop(FallingStuff.Type.Good, 3, 5);
+		FallingStuff[] taken = Enumerable.Range(0, Mission.maxStuffPool).Select(i => Mission.GetNextFallingStuff()).ToArray();
+		Assert.DoesNotContain(falling, taken);
+		foreach (FallingStuff stuff in taken) stuff.Activate();
+		Assert.NotNull(Mission.GetNextFallingStuff());
+
+		int rows = 0;
+		for (int frame = 0; frame < 3000; frame++)
+		{
+			EngineHost.Step();
+			FallingStuff[] thrown = Object.FindObjectsOfType(typeof(FallingStuff)).Cast<FallingStuff>().Where(s => s.transform.position.y == s.boundary.x).ToArray();
+			if (thrown.Length > 1) { rows++; Assert.Contains(thrown, s => !s.IsBadStuff()); }
+			Play.Scorer.RestoreLife();
+		}
+		Assert.True(rows > 10);
+	}
+
+	[Fact]
 	public void EachKindCaughtScoresAndTheGoodHealsTheBadHurtsAndSlows()
 	{
 		Play.Scene(6, 0);

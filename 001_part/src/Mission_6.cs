@@ -57,11 +57,11 @@ public class Mission_6 : MonoBehaviour {
 	//Knuth's shuffler
 	private static void RandomizeMatrix(float[] arr)
 	{
-		// The int overload of Range excludes its max, so r runs over 0..i-1 and slot i always
-		// swaps with an earlier slot.
+		// The int overload of Range excludes its max, so r runs over 0..i and slot i may keep its
+		// value.
 		for (int i = arr.Length - 1; i > 0; i--)
 		{
-			int r = UnityEngine.Random.Range(0, i);
+			int r = UnityEngine.Random.Range(0, i + 1);
 			float tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;
@@ -225,8 +225,8 @@ public class Mission_6 : MonoBehaviour {
 				row[i].gameObject.transform.position = new Vector3(x, row[i].gameObject.transform.position.y, row[i].gameObject.transform.position.z);
 				row[i].Activate();
 				isFallingMan = isFallingMan || row[i].IsManStuff();
-				// isAnyNotBad becomes true once any earlier object in the row is Bad.
-				isAnyNotBad = isAnyNotBad || row[i].IsBadStuff();
+				// isAnyNotBad becomes true once any earlier object in the row is not Bad.
+				isAnyNotBad = isAnyNotBad || !row[i].IsBadStuff();
 			}
 
 			// The delay is read every row, so difficulty changes apply to the next row.
@@ -272,7 +272,7 @@ public class Mission_6 : MonoBehaviour {
 		fallingStuff = GetNextFallingStuff ();
 		// There is at most one Man per row. When angerDiff is 0.4 and the row has no Man yet, the
 		// odds are Man 23%, Bad 37% and Good 40%. The last object of a multi-object row can be Bad
-		// only if an earlier one was Bad.
+		// only if an earlier one was not Bad, so no row is all Bad.
 		if (roll > 0.77f && !isFallingMan)
 			fallingStuff.SetFallingType (FallingStuff.Type.Man);
 		else if (roll > angerDiff && (!isLast || isAnyNotBad))
@@ -289,8 +289,9 @@ public class Mission_6 : MonoBehaviour {
 		// This is a round-robin index that wraps to 0 after maxStuffPool - 1.
 		stuffPoolCounter = (stuffPoolCounter + 1 == maxStuffPool) ? 0 : stuffPoolCounter + 1;
 		
-		if (fallingStuff.active)
-			GetNextFallingStuff ();
+		// A falling object is skipped while any other is free; with none free, this one is reused.
+		if (fallingStuff.active && Array.Exists(fallingStuffs, pooled => !pooled.active))
+			return GetNextFallingStuff ();
 		
 		return fallingStuff;
 	}
