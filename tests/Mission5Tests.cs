@@ -72,8 +72,13 @@ public class Mission5Tests
 		Until(() => media.GetTimeSamples() > 120000 - 160);
 		Play.Tap("Key1");
 		EngineHost.Run(0.1f);
+		float first = media.GetScorer();
+		Assert.True(first > 0);
+		Until(() => media.GetTimeSamples() > 184000 - 160);
+		Play.Tap("Key1");
+		EngineHost.Run(0.1f);
 		float once = media.GetScorer();
-		Assert.True(once > 0);
+		Assert.True(once > first);
 
 		int last = 0;
 		Until(() => { int now = media.GetTimeSamples(), was = last; last = now; return now < was; });

@@ -158,7 +158,7 @@ public class MediaPlayer : MonoBehaviour {
 	
 	IEnumerator ShowNotes(UnityScript.Lang.Array _tabs)
 	{
-		float diff;
+		float diff = 0;
 		float initialSample;
 		
 		string[] tab;
@@ -185,6 +185,10 @@ public class MediaPlayer : MonoBehaviour {
 				ShowNote(i, int.Parse(tab[i]), keys[i - 1].entrance, keys[i - 1].input, keys[i - 1].output, keys[i - 1].exit, keys[i - 1].color, (int)initialSample, (int)diff);
 			
 		}
+		
+		// The last line's notes travel to their target, and CheckPress scores them, first.
+		while(this.audio.timeSamples < diff + handicap)
+			yield return null;
 		
 		End();
 		
