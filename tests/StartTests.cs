@@ -109,6 +109,14 @@ public class StartTests
 		EngineHost.Run(1);
 		Assert.False(sources[1].isPlaying);
 		Assert.Null(sources[1].clip);
+		audio.SetClip(1, Scenes.Clip("tune"), 0.5f);
+		EngineHost.Run(0.7f);
+		audio.StopChannel(1);
+		EngineHost.Run(0.2f);
+		audio.SetClip(1, Scenes.Clip("next"), 0.5f);
+		EngineHost.Run(1);
+		Assert.Equal("next", sources[1].clip.name);
+		Assert.True(sources[1].isPlaying);
 
 		for (int i = 0; i < 5; i++) audio.SetEffect(Scenes.Clip("fx" + i));
 		Assert.Equal("fx3", sources[7].clip.name);

@@ -85,8 +85,12 @@ public class AudioSingleton : MonoBehaviour {
 			aSources[index].volume -= Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
-		aSources[index].clip = null;
-		aSources[index].Stop ();
+		// A clip set during the fade keeps playing.
+		if(!isCoroutines[index])
+		{
+			aSources[index].clip = null;
+			aSources[index].Stop ();
+		}
 	}
 	
 	public void PauseChannel(int index)
