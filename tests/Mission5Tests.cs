@@ -138,6 +138,13 @@ public class Mission5Tests
 		bar.Hit();
 		EngineHost.Run(0.6f);
 		Assert.InRange(bar.button.transform.localScale.x, 1.3f, 1.4f);
+		bar.Miss();
+		EngineHost.Run(1.5f);
+		Assert.Equal(0, bar.button.transform.localScale.x);
+		bar.Hit();
+		bar.Hit();
+		EngineHost.Run(0.6f);
+		Assert.InRange(bar.button.transform.localScale.x, 1.3f, 1.4f);
 		Assert.Equal(4 * (1 - 0.21f), bar.meter.transform.localScale.y, 1);
 
 		Play.Tap("PowerButton");

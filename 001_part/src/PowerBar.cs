@@ -88,6 +88,8 @@ public class PowerBar : MonoBehaviour {
   }
   
   public virtual void HideButton() {
+    // Ends the Boing pulse, which ShowButton starts again.
+    CancelInvoke();
     LeanTween.cancel(button);
     LeanTween.scale (button, Vector3.zero, boingTime, new object[]{"ease", LeanTweenType.linear});
   }
