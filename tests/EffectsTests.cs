@@ -36,6 +36,17 @@ public class EffectsTests
 		board.transform.position = new Vector3(player.position.x + 20, board.transform.position.y, player.position.z);
 		EngineHost.Step();
 		Assert.Equal(10000, crossaim.position.x);
+
+		// A pause does not count toward the moon's path, so after a Stop and Move it takes the
+		// time that is really left.
+		EngineHost.PauseApp();
+		EngineHost.Run(2);
+		Play.Tap("PauseMenu");
+		MoonMove moonMove = moon.GetComponent<MoonMove>();
+		moonMove.Stop();
+		moonMove.Move();
+		EngineHost.Run(61);
+		Assert.InRange(moon.localPosition.x, -92, -85);
 	}
 
 	[Fact]

@@ -35,7 +35,7 @@ public class MoonMove : MonoBehaviour {
 	public void Update()
 	{
 		if (_isMoving)
-			_passTime += Time.fixedDeltaTime;
+			_passTime += Time.deltaTime;
 	}
 	
 }
