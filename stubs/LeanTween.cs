@@ -235,6 +235,10 @@ public class LeanTween
 	const float Overshoot = 1.70158f;
 	public static float easeInBack(float start, float end, float t) { return (end - start) * t * t * ((Overshoot + 1) * t - Overshoot) + start; }
 	public static float easeOutBack(float start, float end, float t) { t -= 1; return (end - start) * (t * t * ((Overshoot + 1) * t + Overshoot) + 1) + start; }
+	public static float easeInOutBack(float start, float end, float t)
+	{
+		return t < 0.5f ? easeInBack(start, (start + end) / 2, 2 * t) : easeOutBack((start + end) / 2, end, 2 * t - 1);
+	}
 
 	const float Period = 0.3f;
 	public static float easeInElastic(float start, float end, float t)

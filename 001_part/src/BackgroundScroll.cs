@@ -15,7 +15,7 @@ public class BackgroundScroll : MonoBehaviour
 		uvOffset += (uvAnimationRate * Time.deltaTime);
 		if(renderer.enabled)
 		{
-			renderer.materials[materialIndex].SetTextureOffset("_MainTex", uvOffset);
+			renderer.materials[materialIndex].SetTextureOffset(textureName, uvOffset);
 		}
 	}
 }

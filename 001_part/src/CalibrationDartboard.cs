@@ -26,7 +26,9 @@ public class CalibrationDartboard : MonoBehaviour {
 
     public virtual void OnTriggerExit(Collider other)
     {
-        // Any collider leaving stops the countdown, not only the player.
+        // Only the player leaving stops the countdown.
+        if (other.gameObject.tag != "Player")
+            return;
         _isCalibrating = false;
         Debug.Log("countdown.Stop(): ");
         countdown.Stop();

@@ -33,7 +33,7 @@ public class Drawer
 		initPointList[_i] = new Vector3(_i*0.1f,min,z);
 		// Each bar's height is the input lerped into min..max; Mathf.Lerp clamps input to 0..1.
 		endPointList[_i] = new Vector3(_i*0.1f,Mathf.Lerp(min,max,input),z);
-		Debug.DrawLine(new Vector3(0, min,z),new Vector3( min,max,z ),color);
+		Debug.DrawLine(new Vector3(0, min,z),new Vector3( 0,max,z ),color);
 	
 		for(int i =0;i<_i;i++){
 			Debug.DrawLine(initPointList[i],endPointList[i],color);

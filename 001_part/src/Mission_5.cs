@@ -181,8 +181,8 @@ public partial class Mission_5 : MonoBehaviour {
   }
 
   /// <summary>
-  /// Handles every touch and also a left click on the frame it is pressed, so one physical tap can
-  /// reach ItemAction twice on devices that report both.
+  /// Handles every touch, or a left click on the frame it is pressed when there is no touch, so a
+  /// tap that a device also reports as a click reaches ItemAction once.
   /// </summary>
   void MultiTouch() {
     Touch touch = new Touch();
@@ -197,7 +197,7 @@ public partial class Mission_5 : MonoBehaviour {
         ItemAction(hit);
     }
       
-    if (Input.GetMouseButtonDown(0)) {
+    if (Input.touchCount == 0 && Input.GetMouseButtonDown(0)) {
       ray = Camera.main.ScreenPointToRay(Input.mousePosition);
       if (Physics.Raycast(ray, out hit, 300))
         ItemAction(hit);
