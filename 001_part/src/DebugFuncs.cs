@@ -177,8 +177,7 @@ public class DebugFuncs : MonoBehaviour
 			_lerp = LeanTween.easeOutBack(_min,_max,_perc);
 			break;
 		case LeanTweenType.easeInOutBack:
-			// easeInOutBack is mapped to the elastic curve here.
-			_lerp = LeanTween.easeInOutElastic(_min,_max,_perc);
+			_lerp = LeanTween.easeInOutBack(_min,_max,_perc);
 			break;
 			
 		// bouncing
