@@ -51,7 +51,7 @@ public class Mission_2 : MonoBehaviour {
 		
 		switch (missionType)
 		{
-			case 0:
+			case MissionController.GAMETYPE_STORY:
 			{
 				diffShake = new Vector2(30, 15);
 				diffBetweenTime = new Vector2(4, 1);
@@ -66,7 +66,7 @@ public class Mission_2 : MonoBehaviour {
 				break;
 				
 			}
-			case 1:
+			case MissionController.GAMETYPE_METRO:
 			{
 				diffShake = new Vector2(40, 10);
 				diffBetweenTime = new Vector2(3, 0.8f);
@@ -76,7 +76,7 @@ public class Mission_2 : MonoBehaviour {
 				skillDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
 				break;				
 			}
-			case 2:
+			case MissionController.GAMETYPE_SURVIVAL:
 			{
 				diffShake = new Vector2(15, 25);
 				diffBetweenTime = new Vector2(3.5f, 0.6f);
@@ -148,25 +148,25 @@ public class Mission_2 : MonoBehaviour {
 		}
 		else if (isRunning && 
 			missionController.TimeOut() && 
-			missionType == 1)
+			missionType == MissionController.GAMETYPE_METRO)
 		{
 			Debug.Log("!3!");
 			End();
 		}
-		else if (isRunning && !scorerManager.IsAlive() && missionType != 1)
+		else if (isRunning && !scorerManager.IsAlive() && missionType != MissionController.GAMETYPE_METRO)
 		{				
 			// Falhou miseravelmente! Meh! BLERGH!
 			Debug.Log("!4!");
 			End();
-			missionController.ChangeStatus(5);
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 		}
-		else if (isRunning && scorerManager.MaxPointsReached() && missionType == 0)
+		else if (isRunning && scorerManager.MaxPointsReached() && missionType == MissionController.GAMETYPE_STORY)
 		{
 			// Won!
 			Debug.Log("!5!");
 			gameObject.SendMessage("LeaderboardUtilsReportProgress", "ACHIEVEMENT_ID_PLACEHOLDER");
 			End();
-			missionController.ChangeStatus(5);
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 		}
 		else if (isRunning && missionController.IsResultScreen()) End();
 		else if (isRunning)
@@ -199,7 +199,7 @@ public class Mission_2 : MonoBehaviour {
 
 	public bool IsSurvival()
 	{
-		return missionType == 2;
+		return missionType == MissionController.GAMETYPE_SURVIVAL;
 	}
 	
 	IEnumerator SpawnDartboard()
@@ -245,7 +245,7 @@ public class Mission_2 : MonoBehaviour {
 			Debug.Log("missionType: " + missionType);
 			switch (missionType)
 			{
-		   		case 0: // Skill + time mix
+		   		case MissionController.GAMETYPE_STORY: // Skill + time mix
 				{
 					// Mode 0 averages the skill and time curves evenly; with both at the same
 					// level the result equals that level's value.
@@ -256,7 +256,7 @@ public class Mission_2 : MonoBehaviour {
 				}
 				break;
 				
-				case 1: // Skill only
+				case MissionController.GAMETYPE_METRO: // Skill only
 				{				
 					timeBetweenDartboard = skillDiff.GetDiffLevel(diffBetweenTime.x, diffBetweenTime.y);
 					shakeBetweenDartboard = skillDiff.GetDiffLevel(diffShake.x, diffShake.y);
@@ -265,7 +265,7 @@ public class Mission_2 : MonoBehaviour {
 				}
 				break;
 				
-				case 2: // Survive
+				case MissionController.GAMETYPE_SURVIVAL: // Survive
 				{
 					timeBetweenDartboard =  timeDiff.GetDiffLevel(diffBetweenTime.x, diffBetweenTime.y);
 					shakeBetweenDartboard = timeDiff.GetDiffLevel(diffShake.x, diffShake.y);

@@ -91,7 +91,7 @@ public class Mission_3 : MonoBehaviour
 		missionType = PlayerPrefs.GetInt("GameType");
 		switch (missionType)
 		{
-			case 0:
+			case MissionController.GAMETYPE_STORY:
 			{
 				diffGoTime = new Vector2((float)(1.85), (float)(0.6));
 				diffNextTime = new Vector2((float)(1.2), (float)(0.5));
@@ -104,7 +104,7 @@ public class Mission_3 : MonoBehaviour
 				timeDiff.SetDifficultyCurve(LeanTweenType.easeInQuad);
 				break;
 			}
-			case 1:
+			case MissionController.GAMETYPE_METRO:
 			{
 				diffGoTime = new Vector2((float)(1.65), (float)(0.4));
 				diffNextTime = new Vector2((float)(0.8), (float)(0.3));
@@ -113,7 +113,7 @@ public class Mission_3 : MonoBehaviour
 				skillDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
 				break;
 			}
-			case 2:
+			case MissionController.GAMETYPE_SURVIVAL:
 			{
 				diffGoTime = new Vector2((float)(1.75), (float)(0.5));
 				diffNextTime = new Vector2((float)(1), (float)(0.4));
@@ -147,23 +147,23 @@ public class Mission_3 : MonoBehaviour
 			return;
 		}
 		// Only mode 1 ends on timeout; the other modes end when health runs out.
-		if (isRunning && missionController.TimeOut() && missionType == 1)
+		if (isRunning && missionController.TimeOut() && missionType == MissionController.GAMETYPE_METRO)
 		{
 			self.End();
 			return;
 		}
-		if (isRunning && !scorerManager.IsAlive() && missionType != 1)
+		if (isRunning && !scorerManager.IsAlive() && missionType != MissionController.GAMETYPE_METRO)
 		{
 			self.End();
-			missionController.ChangeStatus((int)(5));
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 			return;
 		}
 		// Only mode 0 has a points ceiling; reaching it reports progress and ends the round.
-		if (isRunning && scorerManager.MaxPointsReached() && missionType == 0)
+		if (isRunning && scorerManager.MaxPointsReached() && missionType == MissionController.GAMETYPE_STORY)
 		{
 			gameObject.SendMessage("LeaderboardUtilsReportProgress", "YOUR_ACHIEVEMENT_ID");
 			self.End();
-			missionController.ChangeStatus((int)(5));
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 			return;
 		}
 		if (isRunning && missionController.IsResultScreen())
@@ -233,7 +233,7 @@ public class Mission_3 : MonoBehaviour
 		{
 			switch (missionType)
 			{
-				case 0:
+				case MissionController.GAMETYPE_STORY:
 				{
 					// The cast truncates, so a level of 9.9 gives 9 spotlights; diffSpotNumber
 					// caps it at 10, the pool and positions size.
@@ -242,14 +242,14 @@ public class Mission_3 : MonoBehaviour
 					decreasingTime = skillDiff.GetDiffLevel(diffGoTime) * 0.5f + timeDiff.GetDiffLevel(diffGoTime) * 0.5f;
 					break;
 				}
-				case 1:
+				case MissionController.GAMETYPE_METRO:
 				{
 					numberSleepingSpotlight = (int)(skillDiff.GetDiffLevel(diffSpotNumber));
 					pointTime = skillDiff.GetDiffLevel(diffNextTime);
 					decreasingTime = skillDiff.GetDiffLevel(diffGoTime);
 					break;
 				}
-				case 2:
+				case MissionController.GAMETYPE_SURVIVAL:
 				{
 					numberSleepingSpotlight = (int)(timeDiff.GetDiffLevel(diffSpotNumber));
 					pointTime = timeDiff.GetDiffLevel(diffNextTime);

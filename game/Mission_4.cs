@@ -4,12 +4,6 @@ using System.Collections;
 [System.Serializable()]
 public class Mission_4 : MonoBehaviour
 {
-	const int GAME_MODE_SPRINT = 0;
-	const int GAME_MODE_MARATHON = 1;
-	/// <summary>
-	/// Status passed to MissionController to show the results screen.
-	/// </summary>
-	const int GAMESCREEN_TO_RESULT = 5;
 	const string LEADERBOARD_SPRINT = "YOUR_LEADERBOARD_ID";
 
 	public float minObstacleSpace = 10;
@@ -46,7 +40,7 @@ public class Mission_4 : MonoBehaviour
 		missionType = PlayerPrefs.GetInt ("GameType");
 		AudioSingleton.Instance.PauseChannel (3);
 		switch (missionType) {
-		case 0: //mission 1
+		case MissionController.GAMETYPE_STORY:
 			diffBulls = new Vector2 (0,30);
 			diffObjects = new Vector2 (15,30);
 			timeDiff.max = 120;
@@ -56,13 +50,13 @@ public class Mission_4 : MonoBehaviour
 			skillDiff.SetDifficultyCurve(LeanTweenType.easeOutQuad);
 			timeDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
 			break;
-		case 1: //mission 2
+		case MissionController.GAMETYPE_METRO:
 			diffBulls = new Vector2 (0.2f,35);
 			diffObjects = new Vector2 (20,40);
 			skillDiff.max = 10500;
 			skillDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
 			break;
-		case 2: //mission 3
+		case MissionController.GAMETYPE_SURVIVAL:
 			diffBulls = new Vector2 (0.1f,35);
 			diffObjects = new Vector2 (18,35);
 			timeDiff.max = 180;
@@ -80,16 +74,16 @@ public class Mission_4 : MonoBehaviour
 		// Starts on the first frame play is allowed and skips the rest of that frame.
 		if(!isRunning && missionController.CanPlay()) { StartMission(); return; }
 		if(missionController.IsCountDown ()) return;
-		// Marathon missions end only on timeout; death does not end them here.
-		if(isRunning && missionController.TimeOut () && missionType == GAME_MODE_MARATHON) End ();
-		else if(isRunning && !scorerManager.IsAlive() && missionType != GAME_MODE_MARATHON) {
+		// Metro missions end only on timeout; death does not end them here.
+		if(isRunning && missionController.TimeOut () && missionType == MissionController.GAMETYPE_METRO) End ();
+		else if(isRunning && !scorerManager.IsAlive() && missionType != MissionController.GAMETYPE_METRO) {
 			End ();
-			missionController.ChangeStatus(GAMESCREEN_TO_RESULT);
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 		}
-		else if(isRunning && scorerManager.MaxPointsReached() && missionType == GAME_MODE_SPRINT) {
+		else if(isRunning && scorerManager.MaxPointsReached() && missionType == MissionController.GAMETYPE_STORY) {
 			gameObject.SendMessage("LeaderboardUtilsReportProgress", LEADERBOARD_SPRINT);
 			End ();
-			missionController.ChangeStatus(GAMESCREEN_TO_RESULT);
+			missionController.ChangeStatus(MissionController.STATUS_GAMEOVER);
 		}
 		else if(isRunning && missionController.IsResultScreen()) End();
 		else if(isRunning) {
@@ -116,17 +110,17 @@ public class Mission_4 : MonoBehaviour
 		while (true) {
 			
 			switch(missionType){
-				case 0: //mission 1
+				case MissionController.GAMETYPE_STORY:
 				// Mission 0 blends time and score difficulty half and half; with both at full,
 				// speed is 30 and bull shift 30.
 				objectAcceleration = timeDiff.GetDiffLevel(diffObjects)*0.5f+skillDiff.GetDiffLevel(diffObjects)*0.5f;
 				bullAcceleration = timeDiff.GetDiffLevel(diffBulls)*0.5f+skillDiff.GetDiffLevel(diffBulls)*0.5f;
 				break;
-			case 1: //mission 2				
+			case MissionController.GAMETYPE_METRO:				
 				objectAcceleration = skillDiff.GetDiffLevel(diffObjects);
 				bullAcceleration = skillDiff.GetDiffLevel(diffBulls);
 				break;
-			case 2: //mission 3
+			case MissionController.GAMETYPE_SURVIVAL:
 				objectAcceleration = timeDiff.GetDiffLevel(diffObjects);
 				bullAcceleration = timeDiff.GetDiffLevel(diffBulls);
 				break;

@@ -75,7 +75,7 @@ public partial class Mission_5 : MonoBehaviour {
     // Type 0 blends skill and elapsed time, type 1 uses skill only and type 2 uses elapsed time
     // only; AdjustDifficulty must use the same split.
     switch (missionType) {
-      case 0:
+      case MissionController.GAMETYPE_STORY:
         diffTimeToOutput = new Vector2(6, 3);
         diffHandicap = new Vector2(5000, 4000);
         timeDiff.max = 90;
@@ -85,13 +85,13 @@ public partial class Mission_5 : MonoBehaviour {
         timeDiff.SetDifficultyCurve(LeanTweenType.easeInQuad);
         
         break;
-      case 1:
+      case MissionController.GAMETYPE_METRO:
         diffTimeToOutput = new Vector2(5, 2);
         diffHandicap = new Vector2(5000, 3000);
         skillDiff.max = 1600;
         skillDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
         break;
-      case 2:
+      case MissionController.GAMETYPE_SURVIVAL:
         diffTimeToOutput = new Vector2(5.5f, 2.5f);
         diffHandicap = new Vector2(5000, 3500);
         timeDiff.max = 3 * 60;
@@ -111,18 +111,18 @@ public partial class Mission_5 : MonoBehaviour {
   public virtual IEnumerator AdjustDifficulty() {
     do {
       switch (missionType) {
-        case 0:
+        case MissionController.GAMETYPE_STORY:
 	      // Average of the skill and time levels. For example, levels of 5 and 3 give a
 	      // timeToOutput of 4.
 	      mediaPlayer.timeToOutput = skillDiff.GetDiffLevel(diffTimeToOutput) * 0.5f + timeDiff.GetDiffLevel(diffTimeToOutput) * 0.5f;
 	      // The cast to int truncates, so a blended level of 4499.9 gives a handicap of 4499.
 	      mediaPlayer.handicap = (int)(skillDiff.GetDiffLevel (diffHandicap)* 0.5f + timeDiff.GetDiffLevel(diffHandicap) * 0.5f);
 	      break;
-        case 1:
+        case MissionController.GAMETYPE_METRO:
 	      mediaPlayer.timeToOutput = skillDiff.GetDiffLevel(diffTimeToOutput);
 	      mediaPlayer.handicap = (int)skillDiff.GetDiffLevel (diffHandicap);
 	      break;
-      case 2:
+      case MissionController.GAMETYPE_SURVIVAL:
 	      mediaPlayer.timeToOutput = timeDiff.GetDiffLevel(diffTimeToOutput);
 	      mediaPlayer.handicap = (int)timeDiff.GetDiffLevel(diffHandicap);
 	      break;
@@ -138,15 +138,15 @@ public partial class Mission_5 : MonoBehaviour {
     
     if (!isRunning && missionController.IsCountDown()) 
       StartMission(); 
-    else if (isRunning && missionController.TimeOut() && missionType == 1) 
+    else if (isRunning && missionController.TimeOut() && missionType == MissionController.GAMETYPE_METRO) 
       End(); 
-    else if (isRunning && !scorerManager.IsAlive() && missionType != 1) { 
+    else if (isRunning && !scorerManager.IsAlive() && missionType != MissionController.GAMETYPE_METRO) { 
       End(); 
-      missionController.ChangeStatus(5); 
-    } else if (isRunning && scorerManager.MaxPointsReached() && missionType == 0) {
+      missionController.ChangeStatus(MissionController.STATUS_GAMEOVER); 
+    } else if (isRunning && scorerManager.MaxPointsReached() && missionType == MissionController.GAMETYPE_STORY) {
       gameObject.SendMessage("LeaderboardUtilsReportProgress","ACHIEVEMENT_ID_PLACEHOLDER");
       End(); 
-      missionController.ChangeStatus(5); 
+      missionController.ChangeStatus(MissionController.STATUS_GAMEOVER); 
     } else if (missionController.IsResultScreen()) 
       End(); 
     else if (isRunning) {

@@ -83,7 +83,7 @@ public class Mission_6 : MonoBehaviour {
 		missionType = PlayerPrefs.GetInt("GameType");
 		/* level difficulty parameters */
 		switch (missionType) {
-		case 0:
+		case MissionController.GAMETYPE_STORY:
 			angerDiffRange = new Vector2(0.6f, 0.4f);
 			launchTimeDiffRange = new Vector2(1.2f, 0.4f);
 			gravityScaleDiffRange = new Vector2(7f, 10.0f);
@@ -92,14 +92,14 @@ public class Mission_6 : MonoBehaviour {
 			skillDiff.SetDifficultyCurve(LeanTweenType.easeInQuad);
 			timeDiff.SetDifficultyCurve(LeanTweenType.easeInQuad);
 			break;
-		case 1:
+		case MissionController.GAMETYPE_METRO:
 			angerDiffRange = new Vector2(0.4f, 0.2f);
 			launchTimeDiffRange = new Vector2(0.8f, 0.2f);
 			gravityScaleDiffRange = new Vector2(9f, 12.0f);
 			skillDiff.max = 1000f;
 			skillDiff.SetDifficultyCurve(LeanTweenType.easeOutCirc);
 			break;
-		case 2:
+		case MissionController.GAMETYPE_SURVIVAL:
 			angerDiffRange = new Vector2(0.5f, 0.25f);
 			launchTimeDiffRange = new Vector2(1.0f, 0.25f);
 			gravityScaleDiffRange = new Vector2(8f, 11.0f);
@@ -126,16 +126,16 @@ public class Mission_6 : MonoBehaviour {
 			Debug.Log ("!2!");
 			StartMission();
 		}
-		else if(isRunning && missionController.TimeOut() && missionType == 1) {
+		else if(isRunning && missionController.TimeOut() && missionType == MissionController.GAMETYPE_METRO) {
 			Debug.Log ("!3!");
 			End();
 		}
-		else if(isRunning && !scorerManager.IsAlive() && missionType != 1) {
+		else if(isRunning && !scorerManager.IsAlive() && missionType != MissionController.GAMETYPE_METRO) {
 			Debug.Log ("!4!");
 			End();
 			missionController.ChangeStatus(MissionController.Status.FAIL);
 		}
-		else if(isRunning && scorerManager.MaxPointsReached() && missionType == 0) {
+		else if(isRunning && scorerManager.MaxPointsReached() && missionType == MissionController.GAMETYPE_STORY) {
 			Debug.Log ("!5!");
 			// SendMessage needs a receiver on this GameObject, or Unity logs an error.
 			gameObject.SendMessage("LeaderboardUtilsReportProgress", "ACHIEVEMENT_ID_1");
@@ -298,7 +298,7 @@ public class Mission_6 : MonoBehaviour {
 
 	void AdjustDifficulty() {
 		switch (missionType) {
-		case 0:
+		case MissionController.GAMETYPE_STORY:
 			// Mode 0 weights time and skill 50/50. Mode 1 uses skill only and mode 2 uses time
 			// only.
 			angerDiff = timeDiff.GetDiffLevel(angerDiffRange)*0.5f + skillDiff.GetDiffLevel(angerDiffRange)*0.5f;
@@ -306,13 +306,13 @@ public class Mission_6 : MonoBehaviour {
 			gravityScaleDiff = timeDiff.GetDiffLevel(gravityScaleDiffRange)*0.5f + skillDiff.GetDiffLevel(gravityScaleDiffRange)*0.5f;
 			numberPathsDiff = timeDiff.GetDiffLevel(numberPathsDiffRange)*0.5f + skillDiff.GetDiffLevel(numberPathsDiffRange)*0.5f;
 			break;
-		case 1:
+		case MissionController.GAMETYPE_METRO:
 			angerDiff = skillDiff.GetDiffLevel(angerDiffRange);
 			launchTimeDiff = skillDiff.GetDiffLevel(launchTimeDiffRange);
 			gravityScaleDiff = skillDiff.GetDiffLevel(gravityScaleDiffRange);
 			numberPathsDiff = skillDiff.GetDiffLevel(numberPathsDiffRange);
 			break;
-		case 2:
+		case MissionController.GAMETYPE_SURVIVAL:
 			angerDiff = timeDiff.GetDiffLevel(angerDiffRange);
 			launchTimeDiff = timeDiff.GetDiffLevel(launchTimeDiffRange);
 			gravityScaleDiff = timeDiff.GetDiffLevel(gravityScaleDiffRange);

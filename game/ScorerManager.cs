@@ -43,30 +43,27 @@ public class ScorerManager : MonoBehaviour {
 		
 		startLifeBarXPos = lifeBar.transform.localPosition.x;
 		
-		// Teacher mode (1) has no life bar.
-		if (PlayerPrefs.GetInt("GameType") == 1)
+		// Metro has no life bar.
+		if (PlayerPrefs.GetInt("GameType") == MissionController.GAMETYPE_METRO)
 			HideLife();
 	}
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		// 0 mission, 1 teacher, 2 survival; any other value updates nothing.
+		// Any other game type updates nothing.
 		switch ( PlayerPrefs.GetInt("GameType") ) {
 			
-			// MISSION
-			case 0 :
+			case MissionController.GAMETYPE_STORY :
 				UpdateText();
 				UpdateLife();
 				UpdateEyes();
 			break;
 		
-			// TEACHER
-			case 1 :
+			case MissionController.GAMETYPE_METRO :
 				UpdateText();
 			break;
 		
-			// SURVIVAL	
-			case 2 :
+			case MissionController.GAMETYPE_SURVIVAL :
 				UpdateSurvivalText();
 				UpdateLife();
 				UpdateEyes();

@@ -31,7 +31,7 @@ public class Spotlight : MonoBehaviour
 	{
 		Transform child;
 		spamPool = (SpamPool)UnityEngine.Object.FindObjectOfType(typeof(SpamPool));
-		isSurvival = (2 == PlayerPrefs.GetInt("GameType"));
+		isSurvival = (MissionController.GAMETYPE_SURVIVAL == PlayerPrefs.GetInt("GameType"));
 		isRunning = false;
 		// Finds the child transforms named Input and Output; GetPoints, IsTime, Activate and
 		// Deactivate all need both.
