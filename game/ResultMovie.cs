@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class ResultMovie : MonoBehaviour, Movie
 {
-	public float animationTime = (float)(2);
+	public float animationTime = 2;
 
 	public GameObject bull;
 
@@ -49,15 +49,13 @@ public class ResultMovie : MonoBehaviour, Movie
 			if (_isOk)
 			{
 				man.renderer.material.mainTexture = textures[1];
-				man.transform.localScale = new Vector3(side * 8, (float)(1), (float)(15));
-				int newY = -25;
+				man.transform.localScale = new Vector3(side * 8, 1, 15);
 				Vector3 position = man.transform.localPosition;
-				position.y = newY;
+				position.y = -25;
 				man.transform.localPosition = position;
 				// Adds a single frame's shift in z, because _isTrimm stops it from running again.
-				float newZ = man.transform.localPosition.z + 2 * Time.deltaTime;
 				Vector3 shifted = man.transform.localPosition;
-				shifted.z = newZ;
+				shifted.z = man.transform.localPosition.z + 2 * Time.deltaTime;
 				man.transform.localPosition = shifted;
 				AudioSingleton.Instance.SetEffect(bullAudio, 0.15f);
 				_isTrimm = true;
@@ -65,14 +63,12 @@ public class ResultMovie : MonoBehaviour, Movie
 			else
 			{
 				man.renderer.material.mainTexture = textures[2];
-				man.transform.localScale = new Vector3(side * 14, (float)(1), (float)(15));
-				float newX = man.transform.localPosition.x + 2 * side * Time.deltaTime;
+				man.transform.localScale = new Vector3(side * 14, 1, 15);
 				Vector3 position = man.transform.localPosition;
-				position.x = newX;
+				position.x = man.transform.localPosition.x + 2 * side * Time.deltaTime;
 				man.transform.localPosition = position;
-				int newY = -15;
 				Vector3 lowered = man.transform.localPosition;
-				lowered.y = newY;
+				lowered.y = -15;
 				man.transform.localPosition = lowered;
 				AudioSingleton.Instance.SetEffect(badAudio);
 				_isTrimm = true;
@@ -83,9 +79,8 @@ public class ResultMovie : MonoBehaviour, Movie
 	public virtual void Show()
 	{
 		Restart();
-		int newX = 0;
 		Vector3 position = transform.position;
-		position.x = newX;
+		position.x = 0;
 		transform.position = position;
 	}
 
@@ -96,9 +91,8 @@ public class ResultMovie : MonoBehaviour, Movie
 	{
 		_isOk = isOk;
 		Restart();
-		int newX = 0;
 		Vector3 position = transform.position;
-		position.x = newX;
+		position.x = 0;
 		transform.position = position;
 	}
 
@@ -106,35 +100,33 @@ public class ResultMovie : MonoBehaviour, Movie
 	{
 		// Moving the object to x 1000 hides it and also marks it not shown for IsShown.
 		LeanTween.cancel(bull);
-		int newX = 1000;
 		Vector3 position = transform.position;
-		position.x = newX;
+		position.x = 1000;
 		transform.position = position;
 	}
 
 	public virtual void Restart()
 	{
-		ResultMovie resultMovie = this;
 		// Shown means x equals 0, so while visible Restart leaves the animation running instead of
 		// starting it again.
-		if (!resultMovie.IsShown())
+		if (!IsShown())
 		{
 			// Picks a random side; every x scale and position is mirrored by its sign.
-			side = ((!(UnityEngine.Random.value >= 0.5)) ? ((float)(1)) : ((float)(-1)));
+			side = ((!(UnityEngine.Random.value >= 0.5)) ? 1 : -1);
 			LeanTween.cancel(bull);
-			bull.transform.localPosition = new Vector3(side * -60, (float)(-20), (float)(-30));
-			bull.transform.localScale = new Vector3(side * 3, (float)(1), 2.47f);
-			LeanTween.moveLocal(bull, new Vector3(side * 200, (float)(-20), (float)(-70)), animationTime, new object[2] { "ease", LeanTweenType.easeInExpo });
-			LeanTween.scale(bull, new Vector3(side * 20, (float)(1), 16.46f), animationTime, new object[2] { "ease", LeanTweenType.easeInExpo });
+			bull.transform.localPosition = new Vector3(side * -60, -20, -30);
+			bull.transform.localScale = new Vector3(side * 3, 1, 2.47f);
+			LeanTween.moveLocal(bull, new Vector3(side * 200, -20, -70), animationTime, new object[] { "ease", LeanTweenType.easeInExpo });
+			LeanTween.scale(bull, new Vector3(side * 20, 1, 16.46f), animationTime, new object[] { "ease", LeanTweenType.easeInExpo });
 			man.renderer.material.mainTexture = textures[0];
-			man.transform.localScale = new Vector3(side * 8, (float)(1), (float)(15));
-			man.transform.localPosition = new Vector3(side * 80, (float)(-10), (float)(-30));
+			man.transform.localScale = new Vector3(side * 8, 1, 15);
+			man.transform.localPosition = new Vector3(side * 80, -10, -30);
 			_isTrimm = false;
 		}
 	}
 
 	private bool IsShown()
 	{
-		return transform.position.x == (float)(0);
+		return transform.position.x == 0;
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -17,7 +16,7 @@ public class Spotlight : MonoBehaviour
 
 	public bool isHittable = true;
 
-	public float points = (float)(80);
+	public float points = 80;
 
 	private Transform inputSpotlight;
 
@@ -29,30 +28,20 @@ public class Spotlight : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Transform child;
 		spamPool = (SpamPool)UnityEngine.Object.FindObjectOfType(typeof(SpamPool));
 		isSurvival = (MissionController.GAMETYPE_SURVIVAL == PlayerPrefs.GetInt("GameType"));
 		isRunning = false;
 		// Finds the child transforms named Input and Output; GetPoints, IsTime, Activate and
 		// Deactivate all need both.
-		IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		foreach (Transform child in transform)
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
-			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
-			}
-			child = (Transform)current;
-			if ("Input" == ((UnityEngine.Object)child).name)
+			if ("Input" == child.name)
 			{
 				inputSpotlight = child;
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 			}
-			if ("Output" == ((UnityEngine.Object)child).name)
+			if ("Output" == child.name)
 			{
 				outputSpotlight = child;
-				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 			}
 		}
 		Deactivate();
@@ -61,47 +50,38 @@ public class Spotlight : MonoBehaviour
 	public virtual bool IsTime()
 	{
 		// The output ring tweens to x scale 0; reaching 0 means the time window is over.
-		return outputSpotlight.localScale.x > (float)(0);
+		return outputSpotlight.localScale.x > 0;
 	}
 
 	public virtual float GetPoints()
 	{
-		float difference = default(float);
-		float tolerance = default(float);
-		float result = default(float);
-		float inputSize = default(float);
-		float outputSize = default(float);
-		float target = default(float);
-		tolerance = 0.4f;
-		inputSize = ((Component)inputSpotlight).transform.localScale.x;
-		outputSize = ((Component)outputSpotlight).transform.localScale.x;
-		difference = outputSize - inputSize;
+		float tolerance = 0.4f;
+		float inputSize = inputSpotlight.transform.localScale.x;
+		float outputSize = outputSpotlight.transform.localScale.x;
+		float difference = outputSize - inputSize;
 		// If output exceeds input by more than 0.4 the target is 100000, which gives a large
 		// negative score. Within tolerance but larger, the difference is mirrored below input;
 		// otherwise output is used. Example: input 1, output 1.2 gives target 0.8 and result 0.8
 		// times points.
-		target = ((!(difference <= tolerance)) ? 100000f : ((outputSize <= inputSize || difference > tolerance) ? outputSize : (inputSize - difference)));
+		float target = ((!(difference <= tolerance)) ? 100000f : ((outputSize <= inputSize || difference > tolerance) ? outputSize : (inputSize - difference)));
 		// Full points when target equals input, falling linearly with distance; negative once the
 		// distance is more than inputSize.
-		result = (inputSize - Mathf.Abs(inputSize - target)) / inputSize * points;
-		Debug.Log((object)(RuntimeServices.op_Addition("points: ", (object)points)));
+		float result = (inputSize - Mathf.Abs(inputSize - target)) / inputSize * points;
+		Debug.Log("points: " + points);
 		// Survival mode shows no score popup, and neither do scores of zero or below.
 		if (!isSurvival && !(result <= 0))
 		{
-			SpamPool.Graphic graphic = SpamPool.Graphic.Spam;
-			spamPool.ShowAndHide(graphic, result, new Vector3(transform.position.x, 20, transform.position.z), Quaternion.Euler(90f, (float)(0), (float)(0)), (float)(3), (float)(1));
+			spamPool.ShowAndHide(SpamPool.Graphic.Spam, result, new Vector3(transform.position.x, 20, transform.position.z), Quaternion.Euler(90f, 0, 0), 3, 1);
 		}
 		return result;
 	}
 
 	public virtual void Activate(float posX, float posY, bool _isHit, float _decreasingTime, float size, float ratio, int position)
 	{
-		Debug.Log((object)"Activate!");
-		SphereCollider sphereCollider = null;
-		((Component)inputSpotlight).renderer.material.mainTexture = input[position];
-		((Component)outputSpotlight).renderer.material.mainTexture = output[position];
+		Debug.Log("Activate!");
+		inputSpotlight.renderer.material.mainTexture = input[position];
+		outputSpotlight.renderer.material.mainTexture = output[position];
 		counter++;
-		sphereCollider = (SphereCollider)(((Component)this).GetComponent(typeof(SphereCollider)) as SphereCollider);
 		Vector3 newPosition = transform.position;
 		newPosition.x = posX;
 		transform.position = newPosition;
@@ -125,32 +105,26 @@ public class Spotlight : MonoBehaviour
 		isHittable = _isHit;
 		// The output ring shrinks from ratio to 0 over _decreasingTime; Mission_3 reads reaching 0
 		// as a miss.
-		LeanTween.scale(((Component)outputSpotlight).gameObject, new Vector3((float)(0), (float)(1), (float)(0)), _decreasingTime);
+		LeanTween.scale(outputSpotlight.gameObject, new Vector3(0, 1, 0), _decreasingTime);
 	}
 
 	public virtual void Deactivate()
 	{
-		Debug.Log((object)"Disappear");
+		Debug.Log("Disappear");
 		isRunning = false;
 		isHittable = false;
 		// Parks the spotlight far away along z so raycasts cannot reach it, and so it stays pooled
 		// rather than destroyed.
-		int hiddenZ = -10000;
-		Vector3 position = ((Component)this).transform.position;
-		position.z = hiddenZ;
-		((Component)this).transform.position = position;
+		Vector3 position = transform.position;
+		position.z = -10000;
+		transform.position = position;
 		// Cancel the tween before resetting scale, or the tween would overwrite it.
-		LeanTween.cancel(((Component)outputSpotlight).gameObject);
-		float resetSize = 1f;
-		Vector3 outputScale = ((Component)outputSpotlight).transform.localScale;
-		outputScale.x = resetSize;
-		((Component)outputSpotlight).transform.localScale = outputScale;
-		Vector3 inputScale = ((Component)inputSpotlight).transform.localScale;
-		inputScale.x = resetSize;
-		((Component)inputSpotlight).transform.localScale = inputScale;
-	}
-
-	public virtual void Main()
-	{
+		LeanTween.cancel(outputSpotlight.gameObject);
+		Vector3 outputScale = outputSpotlight.transform.localScale;
+		outputScale.x = 1f;
+		outputSpotlight.transform.localScale = outputScale;
+		Vector3 inputScale = inputSpotlight.transform.localScale;
+		inputScale.x = 1f;
+		inputSpotlight.transform.localScale = inputScale;
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the UnityScript/Boo runtime that the converted scripts call: Boo.Lang.Runtime's
-// RuntimeServices (UnboxInt32, Coerce, op_Addition), UnityScript.Lang.Array and
-// UnityScript.Lang.UnityRuntimeServices. Written from the scripts' calls.
+// RuntimeServices.Coerce and UnityScript.Lang.Array. Written from the scripts' calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,8 +9,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static int UnboxInt32(object value) { return Convert.ToInt32(value); }
-
 		/// <summary>The value as the type: itself where it is one, a typed array from a list, else converted.</summary>
 		public static object Coerce(object value, Type type)
 		{
@@ -25,8 +22,6 @@ namespace Boo.Lang.Runtime
 			}
 			return Convert.ChangeType(value, type);
 		}
-
-		public static object op_Addition(string left, object right) { return left + right; }
 	}
 }
 
@@ -53,11 +48,5 @@ namespace UnityScript.Lang
 		}
 		public IEnumerator GetEnumerator() { return items.ToList().GetEnumerator(); }
 		public override string ToString() { return string.Join(",", items); }
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static IEnumerator GetEnumerator(object value) { return ((IEnumerable)value).GetEnumerator(); }
-		public static void Update(IEnumerator enumerator, object value) { }
 	}
 }
