@@ -6,7 +6,7 @@ public class AndroidHomeKey : MonoBehaviour {
 
 	// Use this for initialization
 	public virtual void Start () {
-		if (null != (GameObject)GameObject.FindGameObjectWithTag ("MissionController")) {
+		if (null != GameObject.FindGameObjectWithTag ("MissionController")) {
 			_missionController = (MissionController)GameObject.FindGameObjectWithTag ("MissionController").GetComponent (typeof(MissionController));
 		}
 	}

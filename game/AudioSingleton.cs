@@ -32,7 +32,7 @@ public class AudioSingleton : MonoBehaviour {
 		{
 			aVolumes[index] = volume;
 			aSources[index].clip = clip;
-			aSources[index].volume = (float)0;
+			aSources[index].volume = 0;
 			// The flag is shared with FadeOutChannel, so setting it here ends any fade-out still
 			// running on this channel.
 			isCoroutines[index] = true;

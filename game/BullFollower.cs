@@ -50,7 +50,7 @@ public class BullFollower : MonoBehaviour {
 				// again.
 				posX = limits.x-10;
 				isTheRunner = false;
-			};
+			}
 
 		} else {
 
@@ -85,7 +85,6 @@ public class BullFollower : MonoBehaviour {
 	{
 		limits.y = start_limits.y+margin;
 		limits.x = start_limits.x+margin;
-		;
 	}
 
 	public virtual void StartRun ()

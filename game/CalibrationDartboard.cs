@@ -10,10 +10,9 @@ public class CalibrationDartboard : MonoBehaviour {
     public virtual void Update()
     {
         // Keeps the board 5 units above the player's height.
-        float col1 = player.transform.position.y + 5.0f;
-        Vector3 pos1 = transform.position;
-        pos1.y = col1;
-        transform.position = pos1;
+        Vector3 position = transform.position;
+        position.y = player.transform.position.y + 5.0f;
+        transform.position = position;
     }
 
     public virtual void OnTriggerEnter(Collider other)
@@ -36,8 +35,6 @@ public class CalibrationDartboard : MonoBehaviour {
 
     public virtual bool IsCalibrated()
     {
-        bool wasCalibrated = false;
-        wasCalibrated = countdown.isEnd;
-        return wasCalibrated;
+        return countdown.isEnd;
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Countdown : MonoBehaviour 
 {
-	public int counter = (int) 3f;
+	public int counter = 3;
 	public bool isEnd = false;
 	private int startCounter;
 	

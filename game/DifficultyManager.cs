@@ -11,12 +11,9 @@ public class DifficultyManager
 	{
 		// adds to the difficulty and limit it's max level no matter what;
 
-		float _a = 0;
-		_a = 0;
-		_a = counter + po;
 		// The counter is clamped to 0..max after every addition, so large or negative steps never
 		// leave the range.
-		counter = Mathf.Clamp(_a,0,max);
+		counter = Mathf.Clamp(counter + po,0,max);
 	}
 
 	public virtual void SetDifficulty(float po)

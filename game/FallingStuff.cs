@@ -121,11 +121,10 @@ public class FallingStuff : MonoBehaviour {
     collider2D.enabled = true;
     _bounceTime = BOUNCE_TIME;
     _rotationVector = Vector3.back;
-    float _initialScaleV = _initialScale;
-    Vector3 localScaleV1 = transform.localScale;
-    localScaleV1.y = _initialScaleV;
-    localScaleV1.x = _initialScaleV;
-    transform.localScale = localScaleV1;
+    Vector3 localScaleV = transform.localScale;
+    localScaleV.y = _initialScale;
+    localScaleV.x = _initialScale;
+    transform.localScale = localScaleV;
   }
 
   /// <summary>

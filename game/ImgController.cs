@@ -45,7 +45,7 @@ public class ImgController : MonoBehaviour {
 	
 	public virtual void changeMaterialColor (Color col)
 	{
-		((Component)this).gameObject.renderer.material.color = col;	
+		gameObject.renderer.material.color = col;	
 	}
 
 }

@@ -312,11 +312,11 @@ public class MediaPlayer : MonoBehaviour {
 			
 			if(isClick){
 				
-				accuracy = (float)0;
+				accuracy = 0;
 						
 				// Calculamos la media de diferencia entre los handicaps
 				
-				diff = (float)diff/hitTimes;
+				diff = diff/hitTimes;
 				
 				
 				// Get accuracy

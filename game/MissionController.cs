@@ -128,7 +128,7 @@ public class MissionController : MonoBehaviour {
 			// Starting at -1 makes the countdown last one second longer than countDowntime, so
 			// with 3 it hands over to play about 4 seconds after entry.
 			statusLife=-1;
-			if(null!=counter.gameObject.GetComponent(typeof(Countdown)) as Countdown) (counter.gameObject.GetComponent(typeof(Countdown)) as Countdown).StartCountdown();
+			if(null!=counter.GetComponent(typeof(Countdown)) as Countdown) (counter.GetComponent(typeof(Countdown)) as Countdown).StartCountdown();
 			
 			ShowTimerText();
 		}

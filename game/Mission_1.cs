@@ -189,7 +189,6 @@ public class Mission_1 : MonoBehaviour {
 			
 			if(Input.GetMouseButtonDown(0)){
 				RaycastHit hit;
-				hit = new RaycastHit ();
 				Ray ray =  Camera.main.ScreenPointToRay(Input.mousePosition);
 				if(Physics.Raycast (ray,out hit, 1000.0f)){
 				if (hit.collider.tag == "Mole"){
@@ -200,10 +199,9 @@ public class Mission_1 : MonoBehaviour {
 						
 						moleFound = true;
 						
-						SpamPool.Graphic g = SpamPool.Graphic.Spam;
 						// The popup is placed over the target's parent at a fixed height of 20 and
 						// rotated to face the top-down camera.
-						spamPool.ShowAndHide(g,pointsPerMole,new Vector3(hit.collider.gameObject.transform.parent.position.x, 20.0f ,hit.collider.gameObject.transform.parent.position.z), Quaternion.Euler(90.0f,0,0),1.0f,1.0f);
+						spamPool.ShowAndHide(SpamPool.Graphic.Spam,pointsPerMole,new Vector3(hit.collider.gameObject.transform.parent.position.x, 20.0f ,hit.collider.gameObject.transform.parent.position.z), Quaternion.Euler(90.0f,0,0),1.0f,1.0f);
 						AudioSingleton.Instance.SetEffect(okClick);
 
 					}else{

@@ -98,8 +98,7 @@ public class Mission_2 : MonoBehaviour {
 
 	void InitPlayer()
 	{
-		FireworkMovement fm = null;
-		fm = (FireworkMovement) player.GetComponent(typeof(FireworkMovement));
+		FireworkMovement fm = (FireworkMovement) player.GetComponent(typeof(FireworkMovement));
 		fm.SetBoundary(BOUNDARY);
 		fm.SetPropulsion(propulsion);
 		fm.SetWindForce(Vector3.zero);
@@ -238,8 +237,7 @@ public class Mission_2 : MonoBehaviour {
 		
 	IEnumerator AdjustDificulty()
 	{
-		FireworkMovement firework = null;
-		firework = (FireworkMovement) player.GetComponent(typeof(FireworkMovement));		
+		FireworkMovement firework = (FireworkMovement) player.GetComponent(typeof(FireworkMovement));		
 		while(true)
 		{
 			Debug.Log("missionType: " + missionType);

@@ -30,7 +30,6 @@ public partial class Mission_5 : MonoBehaviour {
     scorerManager = (ScorerManager)GameObject.FindGameObjectWithTag ("MissionController").GetComponent(typeof(ScorerManager));
     missionController = (MissionController)gameObject.GetComponent (typeof (MissionController));
     StartCoroutine ("LoadAll");
-    return;
   }
 
   public virtual void  OnDestroy() {
@@ -101,7 +100,6 @@ public partial class Mission_5 : MonoBehaviour {
     // Started here once and again in StartMission; both instances keep running until End stops
     // every coroutine.
     StartCoroutine (AdjustDifficulty ());
-    yield break;
   }
 
   /// <summary>
@@ -159,11 +157,8 @@ public partial class Mission_5 : MonoBehaviour {
 	mediaPlayer.Resume(); 
     
       if (0 != Time.timeScale) {
-	float scorer;
-	
-	scorer = 0.0f;
 	MultiTouch();
-	scorer = mediaPlayer.GetScorer();
+	float scorer = mediaPlayer.GetScorer();
 	// The player's score scale is four times the media player's scorer.
 	scorerManager.SetPoints((int)(scorer * 4));
 	scorerManager.DoDamage(mediaPlayer.PeekDamage());
@@ -247,9 +242,7 @@ public partial class Mission_5 : MonoBehaviour {
   /// unchanged. Field 0 is kept as-is.
   /// </summary>
   private Array RandomizeTab(Array lines) {
-    Array rLines = null;
-    
-    rLines = new Array();
+    Array rLines = new Array();
     string[] line = null; 
     float rNote = 0;
     

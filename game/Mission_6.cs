@@ -196,8 +196,7 @@ public class Mission_6 : MonoBehaviour {
 
 	void HidePool() {
 		for (int i = 0; i < maxStuffPool; i++){
-			int z = 10;
-			fallingStuffs[i].transform.position = new Vector3(fallingStuffs[i].transform.position.x, fallingStuffs[i].transform.position.y, z);
+			fallingStuffs[i].transform.position = new Vector3(fallingStuffs[i].transform.position.x, fallingStuffs[i].transform.position.y, 10);
 			fallingStuffs[i].Ended();
 		}
 	}
@@ -266,10 +265,9 @@ public class Mission_6 : MonoBehaviour {
 	}
 
 	FallingStuff GetStuff(bool isFallingMan, bool isAnyNotBad, bool isLast) {
-		FallingStuff fallingStuff = null;
 		float roll = UnityEngine.Random.value;
 
-		fallingStuff = GetNextFallingStuff ();
+		FallingStuff fallingStuff = GetNextFallingStuff ();
 		// There is at most one Man per row. When angerDiff is 0.4 and the row has no Man yet, the
 		// odds are Man 23%, Bad 37% and Good 40%. The last object of a multi-object row can be Bad
 		// only if an earlier one was not Bad, so no row is all Bad.
@@ -284,8 +282,7 @@ public class Mission_6 : MonoBehaviour {
 	}
 	
 	public FallingStuff GetNextFallingStuff() { 
-		FallingStuff fallingStuff = null;
-		fallingStuff = fallingStuffs [stuffPoolCounter];
+		FallingStuff fallingStuff = fallingStuffs [stuffPoolCounter];
 		// This is a round-robin index that wraps to 0 after maxStuffPool - 1.
 		stuffPoolCounter = (stuffPoolCounter + 1 == maxStuffPool) ? 0 : stuffPoolCounter + 1;
 		

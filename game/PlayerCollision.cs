@@ -23,8 +23,7 @@ public class PlayerCollision : MonoBehaviour {
 	public void OnTriggerEnter2D(Collider2D other) {
 		Debug.Log("collision on fallign!");
 		if("FallingStuff" == other.tag) {
-			FallingStuff fallingStuff = null;
-			fallingStuff = (FallingStuff)other.gameObject.GetComponent(typeof(FallingStuff));
+			FallingStuff fallingStuff = (FallingStuff)other.gameObject.GetComponent(typeof(FallingStuff));
 			// Points and skill count for every type, including Man.
 			scorerManager.AddPoints((int)fallingStuff.GetPoints());
 			skillPoints += fallingStuff.GetSkillPoints();

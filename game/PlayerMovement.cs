@@ -70,8 +70,7 @@ public class PlayerMovement : MonoBehaviour {
 		Debug.Log("collision on fallign!");
 		Debug.Log("other.tag: " + other.tag);
 		if("FallingStuff" == other.tag) {
-			FallingStuff fallingStuff = null;
-			fallingStuff = (FallingStuff)other.gameObject.GetComponent(typeof(FallingStuff));
+			FallingStuff fallingStuff = (FallingStuff)other.gameObject.GetComponent(typeof(FallingStuff));
 			Debug.Log("IsBadStuff: " + fallingStuff.IsBadStuff());
 			if (fallingStuff.IsBadStuff ()) {
 				speedReduction = fallingStuff.GetSpeedReduction();

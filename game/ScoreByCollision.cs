@@ -69,8 +69,7 @@ public class ScoreByCollision : MonoBehaviour {
 			missionController.AddSkillDifficulty(d - (pointGain * 0.5f));
 			if (d > 0 && !missionController.IsSurvival())
 			{
-				SpamPool.Graphic gt = SpamPool.Graphic.Spam;
-				spamPool.ShowAndHide(gt, d, new Vector3(other.gameObject.transform.position.x, other.gameObject.transform.position.y, other.gameObject.transform.position.z - 3), Quaternion.Euler(0, 180, 180), 0.5f, 1, other.gameObject);
+				spamPool.ShowAndHide(SpamPool.Graphic.Spam, d, new Vector3(other.gameObject.transform.position.x, other.gameObject.transform.position.y, other.gameObject.transform.position.z - 3), Quaternion.Euler(0, 180, 180), 0.5f, 1, other.gameObject);
 				
 			}
 			else if (missionController.IsSurvival())

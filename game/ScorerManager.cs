@@ -34,9 +34,9 @@ public class ScorerManager : MonoBehaviour {
 		missionPoints = 0;
 		survivalPoints = 0;
 		actLife = maxLife;
-		lifeBar = GameObject.FindGameObjectWithTag("LifeBar") as GameObject;
+		lifeBar = GameObject.FindGameObjectWithTag("LifeBar");
 		
-		GameObject eyes = GameObject.FindGameObjectWithTag("Eyes") as GameObject;
+		GameObject eyes = GameObject.FindGameObjectWithTag("Eyes");
 		eyesLife = (SpriteRenderer)eyes.GetComponent(typeof(SpriteRenderer));
 		
 		tempLifePoints = maxLife;
@@ -138,13 +138,12 @@ public class ScorerManager : MonoBehaviour {
 	public virtual int GetPoints () {
 		Debug.Log("MISSION POINTS : " + missionPoints);
 		
-		int points = missionPoints;
-		return points;
+		return missionPoints;
 	}
 
 	public virtual bool MaxPointsReached () {
 		
-		return (missionPoints >= maxMissionPoints) ? true : false;
+		return missionPoints >= maxMissionPoints;
 	}
 
 

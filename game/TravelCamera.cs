@@ -20,7 +20,7 @@ public class TravelCamera : MonoBehaviour
 		if(cameraPositions.Count!=0)
 		{
 			Debug.Log("setting fist target position");
-			target.transform.position = cameraPositions[0].cameraTarget.gameObject.transform.position;
+			target.transform.position = cameraPositions[0].cameraTarget.transform.position;
 			Debug.Log(target.transform.position.ToString());
 		}
 	
@@ -73,7 +73,7 @@ public class TravelCamera : MonoBehaviour
 		{
 			// An empty queue switches to follow mode; waypoints added later resume the travel
 			// sequence.
-			isFollowing = (objetives.Count == 0) ? true : false;
+			isFollowing = objetives.Count == 0;
 			if(!isFollowing)
 				yield return StartCoroutine(ExecuteObjectives(this.gameObject,target,objetives));
 			else yield return null;
@@ -96,9 +96,9 @@ public class TravelCamera : MonoBehaviour
 			
 			// Cancelling first stops an earlier tween from fighting the new move.
 			LeanTween.cancel(cameraGameObject);
-			LeanTween.cancel(targetGameObject.gameObject);
+			LeanTween.cancel(targetGameObject);
 			LeanTween.move(cameraGameObject, objetive.gameObject.transform.position, objetive.travelTime, new Hashtable(){{"ease", objetive.ease}});
-			LeanTween.move(targetGameObject.gameObject, objetive.cameraTarget.gameObject.transform.position, objetive.targetTime, new Hashtable(){{"ease", objetive.ease}});
+			LeanTween.move(targetGameObject, objetive.cameraTarget.transform.position, objetive.targetTime, new Hashtable(){{"ease", objetive.ease}});
 			
 
 			// The wait covers the longer of the two moves plus focusTime, e.g. travel 3 and target

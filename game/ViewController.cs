@@ -13,12 +13,9 @@ public class ViewController : MonoBehaviour {
 
 	public virtual void SetLandscape ()
 	{
-		int _w = Screen.height;
-		int _h = Screen.width;
-
 		/* Force Full Resolution (For Windows, Mac, Linux) */
-		_w = 800;
-		_h = 480;
+		int _w = 800;
+		int _h = 480;
 
 		if (isLandscape) {
 			
