@@ -14,7 +14,7 @@ public class FallingStuff : MonoBehaviour {
   }
 
   private FallingStuff.Type _type;
-  private bool _isCached ;
+  private bool _isCaught ;
   public float BOUNCE_TIME = 3f;
   private float _bounceTime = 3f;
   private float _randomX;
@@ -43,13 +43,13 @@ public class FallingStuff : MonoBehaviour {
 
   public virtual void Update() {
     // The object is handled once it falls below boundary.y. An uncaught Man costs twice its skill
-    // points, which is 60, plus 20 damage. Decached then resets it before it is deactivated.
+    // points, which is 60, plus 20 damage. Uncaught then resets it before it is deactivated.
     if (!(boundary.y <= transform.position.y)) {
-      if (IsManStuff () && !_isCached) {
+      if (IsManStuff () && !_isCaught) {
 	playerCollision.skillPoints -= 2 * GetSkillPoints ();
 	scorerManager.DoDamage (GetDamage());
 	Handheld.Vibrate ();
-	Decached ();
+	Uncaught ();
       }
       Deactivate ();
     }
@@ -58,7 +58,7 @@ public class FallingStuff : MonoBehaviour {
     Vector3 position = transform.position;
     position.y = position.y - Time.deltaTime * fallingSpeed;
     transform.position = position;
-    if (_isCached) {
+    if (_isCaught) {
       if (IsManStuff()) {
 	_bounceTime -= Time.deltaTime;
 	position = transform.position;
@@ -92,7 +92,7 @@ public class FallingStuff : MonoBehaviour {
   /// </summary>
   public virtual void Activate () {
     gameObject.SetActive (true);
-    Decached ();
+    Uncaught ();
     rigidbody2D.velocity = Vector2.zero;
     Vector3 position = transform.position;
     position.y = boundary.x;
@@ -103,9 +103,9 @@ public class FallingStuff : MonoBehaviour {
   /// Disables the collider so a caught object cannot be caught again, and picks a random bounce
   /// direction and a strength between 0.3 and 0.6.
   /// </summary>
-  public virtual void Cached() {
+  public virtual void Caught() {
     collider2D.enabled = false;
-    _isCached = true;
+    _isCaught = true;
     _rotationVector = Vector3.forward;
     _randomX = UnityEngine.Random.value <= .5f ? -1f : 1f;
     _randomZ = UnityEngine.Random.value <= .5f ? -1f : 1f;
@@ -116,8 +116,8 @@ public class FallingStuff : MonoBehaviour {
     collider2D.enabled = false;
   }
 
-  public virtual void Decached() {
-    _isCached = false;
+  public virtual void Uncaught() {
+    _isCaught = false;
     collider2D.enabled = true;
     _bounceTime = BOUNCE_TIME;
     _rotationVector = Vector3.back;
@@ -131,71 +131,67 @@ public class FallingStuff : MonoBehaviour {
   /// A negative value heals, so a Good item restores 1.
   /// </summary>
   public virtual float GetDamage() {
-    float m_int;
-    m_int = 0;
+    float damage = 0;
     switch (_type) {
       case FallingStuff.Type.Man:
-        m_int = 20;
+        damage = 20;
         break;
       case FallingStuff.Type.Good:
-        m_int = -1;
+        damage = -1;
         break;
       case FallingStuff.Type.Bad:
-        m_int = 3;
+        damage = 3;
         break;
     }
-    return m_int;
+    return damage;
   }
 
   public virtual float GetPoints() {
-    float m_int;
-    m_int = 0;
+    float points = 0;
     switch (_type) {
       case FallingStuff.Type.Man:
-        m_int = 250;
+        points = 250;
         break;
       case FallingStuff.Type.Good:
-        m_int = 50;
+        points = 50;
         break;
       case FallingStuff.Type.Bad:
-        m_int = 0;
+        points = 0;
         break;
     }
-    return m_int;
+    return points;
   }
 
   public virtual float GetSkillPoints() {
-    float m_int;
-    m_int = 0;
+    float skillPoints = 0;
     switch (_type) {
       case FallingStuff.Type.Man:
-        m_int = 30;
+        skillPoints = 30;
         break;
       case FallingStuff.Type.Good:
-        m_int = 20;
+        skillPoints = 20;
         break;
       case FallingStuff.Type.Bad:
-        m_int = -50;
+        skillPoints = -50;
         break;
     }
-    return m_int;
+    return skillPoints;
   }
 
   public virtual float GetSpeedReduction() {
-    float m_float;
-    m_float = 0;
+    float speedReduction = 0;
     switch (_type) {
       case FallingStuff.Type.Man:
-        m_float = 1;
+        speedReduction = 1;
         break;
       case FallingStuff.Type.Good:
-        m_float = 1;
+        speedReduction = 1;
         break;
       case FallingStuff.Type.Bad:
-        m_float = .01f;
+        speedReduction = .01f;
         break;
     }
-    return m_float;
+    return speedReduction;
   }
 
   public virtual void Deactivate () {

@@ -27,7 +27,7 @@ public class PlayerCollision : MonoBehaviour {
 			// Points and skill count for every type, including Man.
 			scorerManager.AddPoints((int)fallingStuff.GetPoints());
 			skillPoints += fallingStuff.GetSkillPoints();
-			fallingStuff.Cached();
+			fallingStuff.Caught();
 			// Bad and Good both apply their own damage. Man plays only a sound.
 			if (fallingStuff.IsBadStuff ()) {
 				scorerManager.DoDamage (fallingStuff.GetDamage ());
