@@ -10,7 +10,7 @@ public class ScoreByCollision : MonoBehaviour {
 	
 	Camera mainCamera;
 	ScorerManager scorerManager;
-	Mission_2 missionController;
+	Mission_2 mission;
 	
 	bool showGUI = false;
 	
@@ -22,7 +22,7 @@ public class ScoreByCollision : MonoBehaviour {
 	{
 		mainCamera = (Camera)GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(Camera));
 		scorerManager = (ScorerManager)GameObject.FindGameObjectWithTag("MissionController").GetComponent(typeof(ScorerManager));
-		missionController = (Mission_2)GameObject.FindGameObjectWithTag("MissionController").GetComponent(typeof(Mission_2));
+		mission = (Mission_2)GameObject.FindGameObjectWithTag("MissionController").GetComponent(typeof(Mission_2));
 		spamPool = (SpamPool)GameObject.FindGameObjectWithTag("SpamPool").GetComponent(typeof(SpamPool));
 	}
 	
@@ -31,12 +31,12 @@ public class ScoreByCollision : MonoBehaviour {
 	/// </summary>
 	public void Update()
 	{
-		if (missionController.isEnd)
+		if (mission.isEnd)
 			Destroy(gameObject);
 		else if (mainCamera.transform.position.y > transform.position.y)
 		{
 			scorerManager.DoDamage(10);
-			missionController.AddSkillDifficulty(pointLost);
+			mission.AddSkillDifficulty(pointLost);
 			Destroy(gameObject);
 		}
 	}
@@ -52,28 +52,25 @@ public class ScoreByCollision : MonoBehaviour {
 	{
 		if ("Player" == other.tag)
 		{
-			float r;
-			float d;
-			float p;
 			// Horizontal distance in the x-z plane from target centre to player.
-			r = Mathf.Sqrt(Mathf.Pow(gameObject.transform.position.x - other.transform.position.x, 2) + Mathf.Pow(gameObject.transform.position.z - other.transform.position.z, 2));
+			float distance = Mathf.Sqrt(Mathf.Pow(gameObject.transform.position.x - other.transform.position.x, 2) + Mathf.Pow(gameObject.transform.position.z - other.transform.position.z, 2));
 
-			// p goes from 0 at the centre to 1 at the rim; with width 6 and r 1.5, p is 0.5.
-			p = Mathf.Clamp(r / (collider.bounds.size.x * 0.5f), 0, 1);
+			// ratio goes from 0 at the centre to 1 at the rim; with width 6 and distance 1.5, ratio is 0.5.
+			float ratio = Mathf.Clamp(distance / (collider.bounds.size.x * 0.5f), 0, 1);
 			
 			
 			// Points fall linearly with distance, 1000 at the centre and 0 at or past the rim.
-			d = pointGain * (1 - p);
-			scorerManager.AddPoints((int)d);
+			float points = pointGain * (1 - ratio);
+			scorerManager.AddPoints((int)points);
 			// A hit above half the maximum points raises skill difficulty and one below lowers it.
-			missionController.AddSkillDifficulty(d - (pointGain * 0.5f));
-			if (d > 0 && !missionController.IsSurvival())
+			mission.AddSkillDifficulty(points - (pointGain * 0.5f));
+			if (points > 0 && !mission.IsSurvival())
 			{
-				spamPool.ShowAndHide(SpamPool.Graphic.Spam, d, new Vector3(other.gameObject.transform.position.x, other.gameObject.transform.position.y, other.gameObject.transform.position.z - 3), Quaternion.Euler(0, 180, 180), 0.5f, 1, other.gameObject);
+				spamPool.ShowAndHide(SpamPool.Graphic.Spam, points, new Vector3(other.gameObject.transform.position.x, other.gameObject.transform.position.y, other.gameObject.transform.position.z - 3), Quaternion.Euler(0, 180, 180), 0.5f, 1, other.gameObject);
 				
 			}
-			else if (missionController.IsSurvival())
-				scorerManager.DoDamage(-3 * (d / 600));
+			else if (mission.IsSurvival())
+				scorerManager.DoDamage(-3 * (points / 600));
 		    Destroy(gameObject);
 		}
 	}
