@@ -5,7 +5,7 @@ public class AudioSingleton : MonoBehaviour {
 	public const int MUSIC_CHANNELS = 4;
 	private AudioSource[] aSources;
 	private float[] aVolumes;
-	private bool[] isCoroutines;
+	private bool[] isChannelOn;
 	public bool isSound = true;
 
 	private static AudioSingleton instance = null;
@@ -35,7 +35,7 @@ public class AudioSingleton : MonoBehaviour {
 			aSources[index].volume = 0;
 			// The flag is shared with FadeOutChannel, so setting it here ends any fade-out still
 			// running on this channel.
-			isCoroutines[index] = true;
+			isChannelOn[index] = true;
 			StartCoroutine("FadeInChannel", index);
 		}
 		else
@@ -55,7 +55,7 @@ public class AudioSingleton : MonoBehaviour {
 	{
 		if(index < MUSIC_CHANNELS)
 		{
-			isCoroutines[index] = false;
+			isChannelOn[index] = false;
 			StartCoroutine("FadeOutChannel", index);
 		}
 		else
@@ -69,7 +69,7 @@ public class AudioSingleton : MonoBehaviour {
 	public IEnumerator FadeInChannel(int index)
 	{
 		aSources[index].Play ();
-		while(isCoroutines[index] && aSources[index].volume < aVolumes[index])
+		while(isChannelOn[index] && aSources[index].volume < aVolumes[index])
 		{
 			// Volume rises by about 1 per second, so a target of 0.5 takes about half a second.
 			aSources[index].volume += Time.deltaTime;
@@ -80,13 +80,13 @@ public class AudioSingleton : MonoBehaviour {
 	
 	public IEnumerator FadeOutChannel(int index)
 	{
-		while(!isCoroutines[index] && aSources[index].volume > 0)
+		while(!isChannelOn[index] && aSources[index].volume > 0)
 		{
 			aSources[index].volume -= Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		// A clip set during the fade keeps playing.
-		if(!isCoroutines[index])
+		if(!isChannelOn[index])
 		{
 			aSources[index].clip = null;
 			aSources[index].Stop ();
@@ -145,7 +145,7 @@ public class AudioSingleton : MonoBehaviour {
 			// it needs at least four.
 			aSources = GetComponents<AudioSource>();
 			aVolumes = new float[MUSIC_CHANNELS];
-			isCoroutines = new bool[MUSIC_CHANNELS];
+			isChannelOn = new bool[MUSIC_CHANNELS];
 			
 			instance = this;
 			

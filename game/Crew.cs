@@ -47,8 +47,8 @@ public class Crew : MonoBehaviour {
 		}
 
 		currentPosX = currentPosX + (speed * direction * Time.deltaTime);
-		Vector3 _transform = transform.position;
-		transform.position = new Vector3(currentPosX, _transform.y, _transform.z);
+		Vector3 position = transform.position;
+		transform.position = new Vector3(currentPosX, position.y, position.z);
 
 	}
 }

@@ -5,7 +5,7 @@ public class DebugFuncs : MonoBehaviour
 {
 	private Vector3[] pointList = new Vector3[100];
 	private int maxLines = 1000;
-	private float tempVar;
+	private float progress;
 	public  float drawTime = 2.0f;
 	private int _i = 1;
 	public LeanTweenType difficultyCurve = LeanTweenType.linear;
@@ -21,13 +21,13 @@ public class DebugFuncs : MonoBehaviour
 	public virtual void Update()
 	{
 
-		// tempVar rises by 1 every drawTime seconds, then wraps to 0 and restarts the plot from
+		// progress rises by 1 every drawTime seconds, then wraps to 0 and restarts the plot from
 		// the first point.
-		tempVar+= (1/drawTime)*Time.deltaTime;
-		Debug.Log("_PERC: " + tempVar);
-		if(tempVar>1){tempVar = 0; _i = 0;}
+		progress+= (1/drawTime)*Time.deltaTime;
+		Debug.Log("_PERC: " + progress);
+		if(progress>1){progress = 0; _i = 0;}
 		// The random 0.01 to 0.1 jitter can push the input over 1; getDiffLevel clamps it.
-		DrawInterpolator(tempVar + Random.Range(0.01f,0.1f) );
+		DrawInterpolator(progress + Random.Range(0.01f,0.1f) );
 
 	}
 

@@ -7,19 +7,19 @@ public class DifficultyManager
 	public float counter = 0f;	//	 counter for difficulty 
 	public LeanTweenType difficultyCurve = LeanTweenType.linear; // LeanTweenType interpolator
 
-	public virtual void AddDifficulty(float po)
+	public virtual void AddDifficulty(float amount)
 	{
 		// adds to the difficulty and limit it's max level no matter what;
 
 		// The counter is clamped to 0..max after every addition, so large or negative steps never
 		// leave the range.
-		counter = Mathf.Clamp(counter + po,0,max);
+		counter = Mathf.Clamp(counter + amount,0,max);
 	}
 
-	public virtual void SetDifficulty(float po)
+	public virtual void SetDifficulty(float value)
 	{		
 		// This skips the clamp, but GetDiffLevel clamps the resulting fraction anyway.
-		counter = po;
+		counter = value;
 	}
 
 	public virtual void  SetDifficultyCurve(LeanTweenType _newCurve)

@@ -6,7 +6,7 @@ public class FireworkCrossPoint : MonoBehaviour {
     private float margin = 2.5f;
 	GameObject player;
 	Transform crossaim;
-    Vector3 dSca;
+    Vector3 startScale;
 
 	public virtual void Start () {
 	    int i = 0;
@@ -21,7 +21,7 @@ public class FireworkCrossPoint : MonoBehaviour {
         
         // The margin becomes 40% of the collider width, replacing the 2.5 default.
         this.margin = collider.bounds.size.x * 0.4f;
-        this.dSca = transform.localScale;
+        this.startScale = transform.localScale;
 	}
 	
 	public virtual void LateUpdate () {
@@ -33,7 +33,7 @@ public class FireworkCrossPoint : MonoBehaviour {
         {
             crossaim.transform.position = new Vector3(player.transform.position.x, transform.position.y - 0.1f, player.transform.position.z); // display modify            
             // Scales by the player's scale relative to this object's starting scale.
-            crossaim.transform.localScale = new Vector3(transform.localScale.x * player.transform.localScale.x / this.dSca.x * 0.05f, crossaim.transform.localScale.y, transform.localScale.z * player.transform.localScale.z / this.dSca.z * 0.05f);
+            crossaim.transform.localScale = new Vector3(transform.localScale.x * player.transform.localScale.x / this.startScale.x * 0.05f, crossaim.transform.localScale.y, transform.localScale.z * player.transform.localScale.z / this.startScale.z * 0.05f);
         }
         else
         {

@@ -36,24 +36,24 @@ public class FireworkMovement : MonoBehaviour {
         particleSystemRenderer.enabled = ! Mathf.Approximately(Time.timeScale, 0f);
     }
 
-    public virtual void SetBoundary (Vector2 _b)
+    public virtual void SetBoundary (Vector2 _boundary)
     {
-        this.boundary = _b;
+        this.boundary = _boundary;
     }
 
-    public virtual void SetWindForce (Vector3 _b)
+    public virtual void SetWindForce (Vector3 _windForce)
     {
-        this.windForce = _b;
+        this.windForce = _windForce;
     }
 
-    public virtual void SetPropulsion (Vector3 _b)
+    public virtual void SetPropulsion (Vector3 _propulsion)
     {
-        this.propulsion = _b;
+        this.propulsion = _propulsion;
     }
 
-    public virtual void SetHandicap (Vector3 _h)
+    public virtual void SetHandicap (Vector3 _handicap)
     {
-        this.handicap = _h;
+        this.handicap = _handicap;
     }
 	
 	void Move()

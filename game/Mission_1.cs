@@ -61,7 +61,7 @@ public class Mission_1 : MonoBehaviour {
 	bool moleFound = false;
 	int numberOfTrys = 5;
 
-	int tempCounterSPP;
+	int usedSpawnPoints;
 
 	public virtual void Start () {
 
@@ -350,24 +350,24 @@ public class Mission_1 : MonoBehaviour {
 	}
 
 	public virtual void InitMoleSpawnPoints (){
-		 GameObject[] _s = GameObject.FindGameObjectsWithTag ("SpawnPoint");
-		spawnPointAmount = _s.Length;
+		 GameObject[] spawnPointObjects = GameObject.FindGameObjectsWithTag ("SpawnPoint");
+		spawnPointAmount = spawnPointObjects.Length;
 		spawnPoints = new Vector4[spawnPointAmount];
 
 		for(int c=0;c< spawnPointAmount;c++){
-			spawnPoints[c].x = _s[c].transform.position.x;
+			spawnPoints[c].x = spawnPointObjects[c].transform.position.x;
 			// Ground-plane x and z are stored in x and y, and height in z. ShowMole passes the
 			// returned vector to ActivateMole in that order.
-			spawnPoints[c].y = _s[c].transform.position.z;
-			spawnPoints[c].z = _s[c].transform.position.y;
+			spawnPoints[c].y = spawnPointObjects[c].transform.position.z;
+			spawnPoints[c].z = spawnPointObjects[c].transform.position.y;
 			spawnPoints[c].w = 0; //no es
 
 		}
 	}
 
 	public virtual Vector3 GetRandomSpawnPointPosition(){
-		if (tempCounterSPP > spawnPointAmount/2){
-			tempCounterSPP = 0;
+		if (usedSpawnPoints > spawnPointAmount/2){
+			usedSpawnPoints = 0;
 			for(int c=0;c< spawnPointAmount;c++) spawnPoints[c].w = 0; //no es
 		}
 		
@@ -379,7 +379,7 @@ public class Mission_1 : MonoBehaviour {
 		while (spawnPoints[randomVar].w == 1 ) randomVar = UnityEngine.Random.Range(0,spawnPointAmount); //check for selected return		 
 
 		spawnPoints[randomVar].w = 1; //is !!!
-		tempCounterSPP ++;
+		usedSpawnPoints ++;
 		return spawnPoints[randomVar];
 	}
 

@@ -43,15 +43,15 @@ public class Mission_6 : MonoBehaviour {
 	int stuffPoolCounter;
 
 	private static float GetSpritePixelSize(GameObject sprite){
-		float Hypotenuse;
-		float radiansAngleCamera;
-		float CalculateFoV;
+		float distance;
+		float degreesAngle;
+		float pixelSize;
 
-		Hypotenuse = Vector3.Distance(sprite.transform.position, Camera.main.transform.position);
-		radiansAngleCamera = ((sprite.renderer.bounds.extents.magnitude * 0.4f) / Hypotenuse) * Mathf.Rad2Deg;
-		CalculateFoV = radiansAngleCamera * Screen.height / Camera.main.fieldOfView;
+		distance = Vector3.Distance(sprite.transform.position, Camera.main.transform.position);
+		degreesAngle = ((sprite.renderer.bounds.extents.magnitude * 0.4f) / distance) * Mathf.Rad2Deg;
+		pixelSize = degreesAngle * Screen.height / Camera.main.fieldOfView;
 		
-		return CalculateFoV;
+		return pixelSize;
 	}
 
 	//Knuth's shuffler

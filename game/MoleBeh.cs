@@ -201,7 +201,7 @@ public class MoleBeh : MonoBehaviour {
 	/// The mole hides at once whether or not the ids match. Only a matching id returns true.
 	/// </summary>
 	public virtual bool Hit(int moleId){
-        bool flag = false;
+        bool isWanted = false;
         running = false;
 
 		Disappear();
@@ -209,10 +209,10 @@ public class MoleBeh : MonoBehaviour {
         Debug.Log("MOLE HIT");
 
 		if (moleId == moleIdType){
-				flag = true;
+				isWanted = true;
 		}
 
-		return flag;
+		return isWanted;
     }
 
 
@@ -253,16 +253,16 @@ public class MoleBeh : MonoBehaviour {
         if (appearHorizontal){
             wantedPos = transform.position.x;
 
-            Vector3 newTransform = transform.position;
-            newTransform.x = hidePos;
-            transform.position = newTransform;
+            Vector3 position = transform.position;
+            position.x = hidePos;
+            transform.position = position;
         }
         else{
             wantedPos = transform.position.z;
 			
-            Vector3 newTransform = transform.position;
-            newTransform.z = hidePos;
-            transform.position = newTransform;
+            Vector3 position = transform.position;
+            position.z = hidePos;
+            transform.position = position;
         }
 
 		running = false;

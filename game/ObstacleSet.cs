@@ -17,7 +17,7 @@ public class ObstacleSet : MonoBehaviour {
 	public GameObject katxi;
 	
 	float speed;
-	float tempRandomY;
+	float waveY;
 	int barrelCount;
 	
 	public virtual void Start () {
@@ -64,8 +64,8 @@ public class ObstacleSet : MonoBehaviour {
 		if(backMesh) {
 			// Scroll offset grows by speed/100 per second, so speed 30 shifts the texture 0.3 per
 			// second.
-			Vector2 veloc = new Vector2(backMesh.material.mainTextureOffset.x+((speed*Time.deltaTime)/100), 0);		
-			backMesh.material.mainTextureOffset = veloc;		
+			Vector2 offset = new Vector2(backMesh.material.mainTextureOffset.x+((speed*Time.deltaTime)/100), 0);		
+			backMesh.material.mainTextureOffset = offset;		
 		}
 		
 	}
@@ -74,16 +74,16 @@ public class ObstacleSet : MonoBehaviour {
 	public virtual void CreateObstacle(){
 		
 		// Int range 0..4: values 3 and 4 both give the -25 lane.
-		tempRandomY = Random.Range(0,5);
-		Debug.Log("OBJETOS EN CARRIL : "+tempRandomY);
-		if(tempRandomY == 0) tempRandomY = 4;
-		else if(tempRandomY == 1) tempRandomY = -5;
-		else if(tempRandomY == 2) tempRandomY = -15;		
-		else tempRandomY = -25;		
+		waveY = Random.Range(0,5);
+		Debug.Log("OBJETOS EN CARRIL : "+waveY);
+		if(waveY == 0) waveY = 4;
+		else if(waveY == 1) waveY = -5;
+		else if(waveY == 2) waveY = -15;		
+		else waveY = -25;		
 		
 		
 		for(int i = 0; i < 10; i++){
-			// Ten obstacles 0.75 seconds apart form one line; they share tempRandomY, so waves
+			// Ten obstacles 0.75 seconds apart form one line; they share waveY, so waves
 			// must not overlap.
 			Invoke("LaunchObstacle",i*0.75f);
 		}
@@ -93,8 +93,8 @@ public class ObstacleSet : MonoBehaviour {
 	public virtual void LaunchObstacle(){
 		
 		// Each obstacle in a line sits 0.2 higher than the previous, giving distinct depths.
-		tempRandomY += 0.2f;
-		((Blocker)obstacleList[actObstacle].GetComponent(typeof(Blocker))).Activate(new Vector3(5,tempRandomY,0));
+		waveY += 0.2f;
+		((Blocker)obstacleList[actObstacle].GetComponent(typeof(Blocker))).Activate(new Vector3(5,waveY,0));
 		actObstacle++;
 		if(actObstacle >= 20) actObstacle = 0;
 	}
@@ -115,9 +115,9 @@ public class ObstacleSet : MonoBehaviour {
 		((Blocker)katxi.GetComponent(typeof(Blocker))).Activate(new Vector3(5,Random.Range(limitDown,limitUp),0));
 	}
 	
-	public virtual void Accelerate(float perc){
+	public virtual void Accelerate(float newSpeed){
 		// Sets the speed absolutely; despite the name it is not a percentage increase.
-		speed = perc;
+		speed = newSpeed;
 	}
 	
 }

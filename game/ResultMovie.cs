@@ -24,7 +24,7 @@ public class ResultMovie : MonoBehaviour, Movie
 
 	private bool _isOk;
 
-	private bool _isTrimm;
+	private bool _isPosed;
 
 	private float side;
 
@@ -43,8 +43,8 @@ public class ResultMovie : MonoBehaviour, Movie
 		{
 			return;
 		}
-		// _isTrimm makes the hit or dodge pose happen once per run; Restart clears it.
-		if (!_isTrimm)
+		// _isPosed makes the hit or dodge pose happen once per run; Restart clears it.
+		if (!_isPosed)
 		{
 			if (_isOk)
 			{
@@ -53,12 +53,12 @@ public class ResultMovie : MonoBehaviour, Movie
 				Vector3 position = man.transform.localPosition;
 				position.y = -25;
 				man.transform.localPosition = position;
-				// Adds a single frame's shift in z, because _isTrimm stops it from running again.
+				// Adds a single frame's shift in z, because _isPosed stops it from running again.
 				Vector3 shifted = man.transform.localPosition;
 				shifted.z = man.transform.localPosition.z + 2 * Time.deltaTime;
 				man.transform.localPosition = shifted;
 				AudioSingleton.Instance.SetEffect(bullAudio, 0.15f);
-				_isTrimm = true;
+				_isPosed = true;
 			}
 			else
 			{
@@ -71,7 +71,7 @@ public class ResultMovie : MonoBehaviour, Movie
 				lowered.y = -15;
 				man.transform.localPosition = lowered;
 				AudioSingleton.Instance.SetEffect(badAudio);
-				_isTrimm = true;
+				_isPosed = true;
 			}
 		}
 	}
@@ -121,7 +121,7 @@ public class ResultMovie : MonoBehaviour, Movie
 			man.renderer.material.mainTexture = textures[0];
 			man.transform.localScale = new Vector3(side * 8, 1, 15);
 			man.transform.localPosition = new Vector3(side * 80, -10, -30);
-			_isTrimm = false;
+			_isPosed = false;
 		}
 	}
 

@@ -10,7 +10,7 @@ public class RunScene : MonoBehaviour {
 	public int gameType = -1;
 	public float scalePerc = 0.95f;
 
-	private Sprite guiTxt;
+	private Sprite normalSprite;
 	public Sprite onClickTexture;
 	private bool pressable = true;
 
@@ -27,7 +27,7 @@ public class RunScene : MonoBehaviour {
 		if(doBoing)
 		 	Boing();
 
-		guiTxt = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite;
+		normalSprite = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).sprite;
 
 	}
 	

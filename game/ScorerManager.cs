@@ -103,9 +103,9 @@ public class ScorerManager : MonoBehaviour {
 		textMesh.text = scorerMissionTempPoints.ToString("F0");
 	}
 	
-	public virtual void AddPoints (int tempPoints) {
+	public virtual void AddPoints (int points) {
 		
-		missionPoints += tempPoints;
+		missionPoints += points;
 		if (missionPoints < 0)
 			missionPoints = 0;
 		
@@ -114,9 +114,9 @@ public class ScorerManager : MonoBehaviour {
 		this.pointsGrowSpeed = missionPoints - scorerMissionTempPoints;
 	}	
 
-	public virtual void SubPoints (int tempPoints) {
+	public virtual void SubPoints (int points) {
 		
-		missionPoints -= tempPoints;
+		missionPoints -= points;
 		if (missionPoints < 0)
 			missionPoints = 0;
 		
@@ -124,13 +124,13 @@ public class ScorerManager : MonoBehaviour {
 		scorerMissionTempPoints = missionPoints;
 	}
 	
-	public virtual void SetPoints (int tempPoints) {
+	public virtual void SetPoints (int points) {
 		
 		// Speed comes from the gap before the new target is stored, then is kept within 300 to
 		// 1000 per second.
 		this.pointsGrowSpeed = missionPoints - scorerMissionTempPoints;
 		this.pointsGrowSpeed = Mathf.Clamp (pointsGrowSpeed, 300, 1000);
-		missionPoints = tempPoints;
+		missionPoints = points;
 		if (missionPoints < 0)
 			missionPoints = 0;
 	}

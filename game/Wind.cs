@@ -29,19 +29,19 @@ public class Wind : MonoBehaviour {
 		StopAllCoroutines();
 	}
 	
-	public void SetTurbulenceTime(float _b)
+	public void SetTurbulenceTime(float _turbulenceTime)
 	{
-		turbulenceTime  = _b;
+		turbulenceTime  = _turbulenceTime;
 	}
 	
-	public void SetStrenght(float _b)
+	public void SetStrenght(float _strength)
 	{
-		strenght = _b;
+		strenght = _strength;
 	}
 	
-	public void SetMaxStrenght(float _b)
+	public void SetMaxStrenght(float _maxStrength)
 	{
-		MAX_STRENGTH = _b;
+		MAX_STRENGTH = _maxStrength;
 	}
 
 	public Vector3 GetWindForce()
